@@ -29,9 +29,10 @@ namespace _2DTDMScheduler.TabViewModel
         /// </summary>
         private int CoreNo;
         /// <summary>
-        /// Set to true here and never changed in the shown code. While it is true, the core-file
-        /// existence scan under CORETYPE and the TI_TIME trace gathering are skipped, and each
-        /// check reports its current line through ErrorColorLineDef.
+        /// True for the editor's checks; TDMSLibrary2DSoC.SyntaxChecker sets it false through the
+        /// constructor. While it is true, the core-file existence scan under CORETYPE and the
+        /// TI_TIME trace gathering are skipped, and each check reports its current line through
+        /// ErrorColorLineDef.
         /// </summary>
         private bool EditorCheck = true;
         /// <summary>
@@ -46,6 +47,14 @@ namespace _2DTDMScheduler.TabViewModel
         /// </summary>
         private List<int> cp_timescale = new List<int>();
         private List<string> cp_timescale_unit = new List<string>();
+        /// <summary>
+        /// Per column of the last .cptrace checked, the number of samples that are not zero.
+        /// </summary>
+        private List<int> cpNonZeroCounts = new List<int>();
+        /// <summary>
+        /// Time unit of the TI_TIME line of the SoC file being checked.
+        /// </summary>
+        private string tiTimeUnit = "us";
         /// <summary>
         /// Frequency levels and their unit, filled in piece by piece. TDM_FQ values are stored by
         /// checkSoCSimpleVectorWithValueSyntax and the unit by checkUnitsSyntax. Each update builds
@@ -71,6 +80,11 @@ namespace _2DTDMScheduler.TabViewModel
         public SoCSyntaxChecker()
         {
            
+        }
+
+        internal SoCSyntaxChecker(bool editorCheck)
+        {
+            EditorCheck = editorCheck;
         }
 
         /// <summary>
@@ -281,6 +295,7 @@ namespace _2DTDMScheduler.TabViewModel
                         // fastest. Example: 2 cores, 2 frequencies and 2 levels need 8 entries.
                         tempvar2[0] = "F"; tempvar2[1] = NoOfFrequencyValues.ToString(CultureInfo.InvariantCulture.NumberFormat);
                         tempvar3[0] = "V"; tempvar3[1] = NoOfVoltageLevels.ToString(CultureInfo.InvariantCulture.NumberFormat);
+                        if (checktempunits[0] == "OK") tiTimeUnit = temp[2].Trim().Split('#')[0].Trim();
                         checktemp = checkSoCCTripleVectorWithValueSyntax(SoCFile.FilePath, temp[1], tempvar, tempvar2, tempvar3, "TI_TIME", true, true, true, countlines);
                         if (checktemp[0] != "OK")
                             errorStack.Add(checktemp[1]);
@@ -1384,7 +1399,7 @@ namespace _2DTDMScheduler.TabViewModel
                                     // present, while EditorCheck is false. Once a core is
                                     // finished, no1 has already moved on, so its type is at
                                     // DUTCoreFiles[no1 − 2]. Each core type is handled once.
-                                    if (group == "TI_TIME" && cptraceFilesExist && no1 <= Int32.Parse(symbol1[1]) && !EditorCheck)
+                                    if (group == "TI_TIME" && cptraceFilesExist && no1 - 1 <= Int32.Parse(symbol1[1]) && !EditorCheck)
                                     {
                                         if ((no3 > Int32.Parse(symbol3[1])) && (no2 > Int32.Parse(symbol2[1])))
                                         {
@@ -1392,7 +1407,7 @@ namespace _2DTDMScheduler.TabViewModel
                                             {
                                                 temptime.Add(match2.Groups[gnum].Value);
                                                 distinctval.Add(DUTCoreFiles[no1 - 2]);
-                                                string[] retString = new string[3];
+                                                string[] retString = handlecptrace(Path.Combine(Path.GetDirectoryName(SOCName), DUTCoreFiles[no1 - 2] + ".cptrace"), temptime);
                                                 if (retString[1].Split(':')[0] == "Warning")
                                                 {
                                                     cptraceMessagesList.Add(retString);
@@ -1403,7 +1418,7 @@ namespace _2DTDMScheduler.TabViewModel
                                         }
                                         else
                                         {
-                                            if (!distinctval.Contains(DUTCoreFiles[no1 - 1]))
+                                            if (no1 <= Int32.Parse(symbol1[1]) && !distinctval.Contains(DUTCoreFiles[no1 - 1]))
                                                 temptime.Add(match2.Groups[gnum].Value);
                                         }
 
@@ -3233,6 +3248,9 @@ namespace _2DTDMScheduler.TabViewModel
                 else
                     break;
             }
+            cp_timescale.Add(ts.period);
+            cp_timescale_unit.Add(ts.unit);
+            cpNonZeroCounts = cpNonZeroCountList;
             if (emptyValues)
             {
                 errorCheck[0] = "Fail";
@@ -3240,6 +3258,35 @@ namespace _2DTDMScheduler.TabViewModel
             }
             return errorCheck;
         }
+        /// <summary>
+        /// The one check of a core power trace (.cptrace), for the TI_TIME check of a design and
+        /// for a single trace. The trace must pass checkCPtraceSyntaxEditor. When the TI_TIME values
+        /// of a core are given (voltage changing fastest, as the trace's columns are), each column
+        /// must be non-zero for as many samples as its test time takes at the trace's time scale.
+        /// Returns { "OK", "Proceed:OK", "0" }, or { "OK", "Warning:&lt;trace&gt;:&lt;text&gt;", "0" }.
+        /// </summary>
+        internal string[] handlecptrace(string cptracePath, List<string> testTimes)
+        {
+            string trace = Path.GetFileName(cptracePath);
+            string[] check = checkCPtraceSyntaxEditor(new FileViewModel { FilePath = cptracePath });
+            if (check[0] != "OK")
+                return new string[] { "OK", "Warning:" + trace + ":" + check[1].Split(':')[1], "0" };
+            if (testTimes != null)
+            {
+                if (testTimes.Count != cpNonZeroCounts.Count)
+                    return new string[] { "OK", "Warning:" + trace + ":It has " + cpNonZeroCounts.Count + " columns for " + testTimes.Count + " test times.", "0" };
+                double period = cp_timescale[cp_timescale.Count - 1] * mu.unitsByAbrev[cp_timescale_unit[cp_timescale_unit.Count - 1]].c;
+                for (int i = 0; i < testTimes.Count; i++)
+                {
+                    double testTime = double.Parse(testTimes[i], CultureInfo.InvariantCulture.NumberFormat) * mu.unitsByAbrev[tiTimeUnit].c;
+                    int samples = (int)Math.Ceiling(testTime / period - 1e-9);
+                    if (samples != cpNonZeroCounts[i])
+                        return new string[] { "OK", "Warning:" + trace + ":Column " + (i + 1) + " has " + cpNonZeroCounts[i] + " test samples where TI_TIME takes " + samples + ".", "0" };
+                }
+            }
+            return new string[] { "OK", "Proceed:OK", "0" };
+        }
+
         /// <summary>
         /// The same check as the .ptotal2D file, except that whole numbers are accepted too, e.g.
         /// "40 41.5".
