@@ -374,21 +374,70 @@ namespace TDMSLibrary2DSoC
 
         #endregion
 
-        #region Scheduler run (design issue)
+        #region Scheduler run
 
+        /// <summary>
+        /// Checks the HotSpot settings when HotSpot or hotfloorplan is used: the folder holds the
+        /// tools (hotspot, hotfloorplan, with ".exe" on Windows) and hotspot.config, and the initial
+        /// temperature is in [228..450] K. HOTSPOTMESSAGES gets { "HOTSPOT:OK", "Proceed:..." or
+        /// "Warning:..." } or { "HOTSPOT:FAIL", "Error:...", "HotSpot:Error:&lt;text&gt;" ... };
+        /// HOTSPOTPARAMETERS gets { WIN or WSL, HotSpot, hotfloorplan, initial temperature, grid }.
+        /// </summary>
         public void checkHotspotParameters(string socPath, bool enHotspot, string hotspotPath, bool windows, string initTemp, bool enFloorplan, bool grid)
         {
-            throw new NotImplementedException();
+            SCResults.HOTSPOTPARAMETERS = new string[] { windows ? "WIN" : "WSL", enHotspot.ToString().ToLower(), enFloorplan.ToString().ToLower(), initTemp, grid.ToString().ToLower() };
+            if (!enHotspot && !enFloorplan)
+            {
+                SCResults.HOTSPOTMESSAGES = new string[] { "HOTSPOT:OK", "Proceed:HotSpot is not used." };
+                return;
+            }
+            var errors = new List<string>();
+            string extension = windows ? ".exe" : "";
+            if (string.IsNullOrEmpty(hotspotPath) || !Directory.Exists(hotspotPath))
+                errors.Add("HotSpot:Error:The HotSpot folder is not set or does not exist. Check the HotSpot path.");
+            else
+            {
+                foreach (string tool in new[] { "hotspot" + extension, "hotfloorplan" + extension, "hotspot.config" })
+                    if (!File.Exists(Path.Combine(hotspotPath, tool)))
+                        errors.Add("HotSpot:Error:" + tool + " is not in the HotSpot folder.");
+            }
+            double kelvin;
+            if (!double.TryParse(initTemp, NumberStyles.Float, CultureInfo.InvariantCulture, out kelvin) || kelvin < 228 || kelvin > 450)
+                errors.Add("HotSpot:Error:The initial temperature should be a number of Kelvin in the range [228..450].");
+            if (errors.Count > 0)
+                SCResults.HOTSPOTMESSAGES = new string[] { "HOTSPOT:FAIL", "Error:Check the HotSpot settings in the Configuration tab." }.Concat(errors).ToArray();
+            else if (!enFloorplan)
+                SCResults.HOTSPOTMESSAGES = new string[] { "HOTSPOT:OK", "Warning:hotfloorplan is off; the floorplan places the cores in rows." };
+            else
+                SCResults.HOTSPOTMESSAGES = new string[] { "HOTSPOT:OK", "Proceed:HotSpot settings OK." };
         }
 
+        /// <summary>
+        /// Checks that the TDM frequencies of the design checked last (TDM_FQ) do not exceed the
+        /// maximum ATE frequency of the TAM checked last (MAX_ATE_F). FREQCOMPMESSAGES gets
+        /// { "OK", "Proceed:..." } or { "FAIL", "Error:..." }.
+        /// </summary>
         public void checkFrequencyCombatibility(createSoC soc)
         {
-            throw new NotImplementedException();
+            SoCFQLevels levels = checker.CheckedFQ;
+            ATEF ate = checker.CheckedATEF;
+            if (levels.SoCTDMFQ.Length == 0 || ate.Unit == "" || levels.Unit == "")
+            {
+                SCResults.FREQCOMPMESSAGES = new string[] { "FAIL", "Error:Select the design and its TAM configuration first." };
+                return;
+            }
+            double maximum = levels.SoCTDMFQ.Max() * mu.unitsByAbrev[levels.Unit].c;
+            double ateFrequency = ate.F * mu.unitsByAbrev[ate.Unit].c;
+            if (maximum > ateFrequency)
+                SCResults.FREQCOMPMESSAGES = new string[] { "FAIL", "Error:The TDM frequency " + levels.SoCTDMFQ.Max() + levels.Unit + " exceeds the maximum ATE frequency " + ate.F + ate.Unit + "." };
+            else
+                SCResults.FREQCOMPMESSAGES = new string[] { "OK", "Proceed:Frequencies are compatible." };
         }
 
+        /// <summary>Checks the scheduler's configuration file (.c2d) into CONFIGMESSAGES.</summary>
         public void checkConfigSyntax(string configPath, createSoC soc)
         {
-            throw new NotImplementedException();
+            SCResults.CONFIGMESSAGES = checker.checkConfigSyntax(Doc(configPath));
         }
 
         #endregion

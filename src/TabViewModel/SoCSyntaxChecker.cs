@@ -66,6 +66,8 @@ namespace _2DTDMScheduler.TabViewModel
         /// checkTAMSyntaxSimple resets it first.
         /// </summary>
         private ATEF checkATEF = new ATEF();
+        internal SoCFQLevels CheckedFQ { get { return checkFQ; } }
+        internal ATEF CheckedATEF { get { return checkATEF; } }
         /// <summary>
         /// Core type names in CORETYPE order, one entry per core with repeats kept. The TI_TIME
         /// check looks them up by core index.
