@@ -1,0 +1,155 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using OxyPlot.Series;
+using TDMSLibrary2DSoC;
+using Xunit;
+
+namespace _2DTDMScheduler.Tests
+{
+    /// <summary>Each chart's loader fills the list that the chart then plots.</summary>
+    public class ChartLoaderTests
+    {
+        private static void SetPrivate(object target, string field, object value)
+        {
+            target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+        }
+
+        [Fact]
+        public void ScheduleLinesFeedTheScheduleChart()
+        {
+            using (var files = new DesignFiles())
+            {
+                string r2d = files.Write("chip.r2d", "Runtime:12.5:ms\nSchedule_Time:100:us\nLower_Bound:80:us\nBus:2\nATE_F:200:MHz\nI1,C1,V1 0 40 100 40\nI2,C2,V2 100 60 100 60\n");
+                var checker = new SyntaxChecker();
+                Assert.Equal("OK", checker.CheckTestsFromFile(r2d)[0]);
+                cRectangle test = checker.checkScheduleLinesSyntax("I2,C2,V2 100 60 100 60");
+                Assert.Equal(new object[] { 2, "C2", "V2", 100.0, 60.0, 100.0, 60.0 }, new object[] { test.island, test.core, test.voltage, test.p.x, test.p.y, test.width, test.height });
+
+                // readTestsFromFile opens a dialog, so the state it leaves is set here.
+                var graph = new scheduleGraph();
+                graph.solution.Add(checker.checkScheduleLinesSyntax("I1,C1,V1 0 40 100 40"));
+                graph.solution.Add(test);
+                SetPrivate(graph, "unitF", "MHz");
+                SetPrivate(graph, "unitT", "us");
+                SetPrivate(graph, "busNo", 2);
+                SetPrivate(graph, "maxF", 200);
+                ((List<string>)typeof(scheduleGraph).GetField("graphtitles", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(graph)).Add("Test Schedule of chip");
+                graph.FromItems();
+                Assert.Equal(2, graph.scheduleModel.Series.Count);
+                Assert.Equal(66, graph.scheduleModel.Axes[1].Maximum, 6);
+            }
+        }
+
+        [Fact]
+        public void PowerFilesFeedThePowerChart()
+        {
+            using (var files = new DesignFiles())
+            {
+                var checker = new SyntaxChecker();
+                string ptotal = files.Write("chip.ptotal2D", "# timescale:10:us\n0.5 0.7 1.2\n0.6 0.8 1.4\n");
+                var graph = new powerGraph();
+                Assert.Equal("OK", checker.checkPtotalSyntax(File.ReadAllLines(ptotal), checker.getTimeScale(ptotal), graph.pm)[0]);
+                Assert.Equal(new[] { "I1", "I2", "TP" }, graph.pm.Select(p => p.coreId));
+                graph.SoC2DLoadpmGraphs(ptotal);
+                Assert.Equal(3, graph.powerModel.Series.Count);
+                var total = (LineSeries)graph.powerModel.Series[2];
+                Assert.Equal(new[] { 0.0, 10, 20 }, total.Points.Select(p => p.X));
+                Assert.Equal(1.4e6, total.Points[2].Y, 3);
+
+                var islands = new List<List<double>>();
+                Assert.Equal("OK", checker.checkPtotalSyntax(ptotal, 1000f, islands)[0]);
+                Assert.Equal(new[] { 500.0, 600 }, islands[0]);
+                Assert.Equal(2, islands.Count);
+
+                var cores = new List<pMeasurementSet>();
+                string ptrace = files.Write("chip.ptrace", "# timescale:10:us\nC1 C2\n0.5 0.4\n0.7 0.6\n");
+                Assert.Equal("OK", checker.checkPtraceSyntax(ptrace, checker.getTimeScale(ptrace), cores)[0]);
+                Assert.Equal(new[] { "C1", "C2" }, cores.Select(p => p.coreId));
+                Assert.Equal(new[] { 0.4, 0.6 }, cores[1].powerSerie.Select(p => p.y));
+
+                var columns = new List<pMeasurementSet>();
+                Assert.Equal("OK", checker.checkCPtraceSyntaxSimple(files.Write("cpu.cptrace", DesignFiles.CpuTrace), columns)[0]);
+                Assert.Equal(new[] { "(F 1,V1)", "(F 1,V2)", "(F 2,V1)", "(F 2,V2)" }, columns.Select(p => p.coreId));
+                Assert.Equal(new[] { 10.0, 20, 30 }, columns[0].powerSerie.Select(p => p.x));
+            }
+        }
+
+        [Fact]
+        public void ThermalFilesFeedTheThermalChart()
+        {
+            using (var files = new DesignFiles())
+            {
+                var checker = new SyntaxChecker();
+                string ttotal = files.Write("chip.ttotal2D", "# timescale:10:us\n45.00 45.00 45.00\n50.5 60.25 60.25\n");
+                var graph = new thermalGraph();
+                Assert.Equal("OK", checker.checkTtotalSyntax(ttotal, checker.getTimeScale(ttotal), graph.tm)[0]);
+                Assert.Equal(new[] { "I1", "I2", "SoC" }, graph.tm.Select(t => t.coreId));
+                graph.SoC2DLoadtmGraphs(ttotal);
+                Assert.Equal(3, graph.thermalModel.Series.Count);
+                Assert.Equal(new[] { 0.0, 10 }, ((LineSeries)graph.thermalModel.Series[2]).Points.Select(p => p.X));
+
+                var columns = new List<List<double>>();
+                Assert.Equal("OK", checker.checkTtotalSyntax(ttotal, columns)[0]);
+                Assert.Equal(new[] { 45.0, 60.25 }, columns[2]);
+
+                var cores = new List<tMeasurementSet>();
+                string ttrace = files.Write("chip.ttrace", "C1 C2\n318.15 320.15\n");
+                Assert.Equal("OK", checker.checkTtraceSyntax(ttrace, new TimeScale(10, "us"), cores)[0]);
+                Assert.Equal(47.0, cores[1].thermalSerie[0].y, 6);
+            }
+        }
+
+        [Fact]
+        public void FloorplanFilesFeedTheFloorplanChart()
+        {
+            using (var files = new DesignFiles())
+            {
+                var checker = new SyntaxChecker();
+                string soc = files.Write("chip.soc", DesignFiles.SoC);
+                string flp = files.Write("chip.flp", "C1\t0.002\t0.003\t0\t0\nC2\t0.002\t0.003\t0.002\t0\n");
+                files.Write("chip.ptrace", "# timescale:5:ns\nC1 C2\n0.5 0.4\n");
+                var graph = new floorplanGraph();
+                Assert.Equal("OK", checker.checkFLPSyntax(flp, graph.benchsolution)[0]);
+                Assert.Equal(0.002, graph.benchsolution[1].p.x);
+                List<cMeasurement> islands = IP2DSoCData.GetCoreDataAndIsland(graph.benchsolution, graph.getislandspercore(soc));
+                Assert.Equal(new[] { 0, 1 }, islands.Select(m => m.DetectorId));
+                TimeScale playback = checker.getTimeScale(flp);
+                Assert.Equal(new object[] { 5, "ns" }, new object[] { playback.period, playback.unit });
+
+                var temperatures = new Dictionary<string, float>();
+                Assert.Equal("OK", checker.checkSteadyTSyntax(files.Write("chip.fsteady", "C1\t318.15\nC2\t328.15\niface_C1\t300\n"), 2, temperatures)[0]);
+                Assert.Equal(new[] { "C1", "C2" }, temperatures.Keys);
+                Assert.Equal(55.0f, temperatures["C2"], 3);
+                Assert.Equal("OK", checker.checkGridSteadyTSyntax(files.Write("chip.grid.fsteady", "0\t318.15\n1\t319.15\n2\t320.15\n3\t321.15\n"), temperatures)[0]);
+                Assert.Equal(4, temperatures.Count);
+            }
+        }
+
+        [Theory]
+        [InlineData("chip.ptotal2D", "# timescale:10:us\n0.5 0.7\n0.5 abc\n", "Error:Check syntax in .ptotal2D file (Line 3)")]
+        [InlineData("chip.flp", "C1\t0.002\t0.003\t0\n", "Error:Check syntax in .flp file (Line 1)")]
+        [InlineData("chip.ttrace", "C1 C2\n318.15\n", "Error:Check syntax in .ttrace file")]
+        [InlineData("chip.ptrace", "C1 C2\n0.5 0.4\n", "Error:No time scale")]
+        [InlineData("chip.fsteady", "C1\t318.15\n", "Error:chip.fsteady has fewer temperatures than blocks")]
+        public void MalformedFileGivesItsCheckersError(string name, string text, string error)
+        {
+            using (var files = new DesignFiles())
+            {
+                string path = files.Write(name, text);
+                var checker = new SyntaxChecker();
+                string[] result;
+                switch (Path.GetExtension(name))
+                {
+                    case ".ptotal2D": result = checker.checkPtotalSyntax(path, 1f, new List<List<double>>()); break;
+                    case ".flp": result = checker.checkFLPSyntax(path, new List<cRectangle>()); break;
+                    case ".ttrace": result = checker.checkTtraceSyntax(path, new TimeScale(10, "us"), new List<tMeasurementSet>()); break;
+                    case ".ptrace": result = checker.checkTimeScale(path); break;
+                    default: result = checker.checkSteadyTSyntax(path, 2, new Dictionary<string, float>()); break;
+                }
+                Assert.Equal("Fail", result[0]);
+                Assert.StartsWith(error, result[1]);
+            }
+        }
+    }
+}
