@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.IO;
+using System.Net.Configuration;
 using System.Net.Mail;
 using System.Net.Mime;
 
@@ -46,6 +48,13 @@ namespace Emailing
             using (var mail = new MailMessage(new MailAddress(fromAddress, fromName), new MailAddress(toAddress)))
             using (var client = new SmtpClient())
             {
+                // The delivery method is applied here too, for runtimes that read only the server.
+                var settings = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                if (settings != null && settings.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
+                {
+                    client.DeliveryMethod = settings.DeliveryMethod;
+                    client.PickupDirectoryLocation = settings.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                }
                 mail.Subject = subject;
                 if (cc.Length > 0) mail.CC.Add(cc);
                 AlternateView view = AlternateView.CreateAlternateViewFromString(html, null, MediaTypeNames.Text.Html);

@@ -288,10 +288,10 @@ namespace TDMSLibrary2DSoC
             return new string[] { "OK", "Proceed:Syntax OK." };
         }
 
-        /// <summary>A palette of 101 colours from blue to red, for islands and for power and temperature.</summary>
+        /// <summary>A palette of 256 colours from blue to red, for islands and for power and temperature.</summary>
         public OxyPalette MyOxyPallete()
         {
-            return OxyPalette.Interpolate(101, OxyColors.Blue, OxyColors.Cyan, OxyColors.LightGreen, OxyColors.Yellow, OxyColors.Orange, OxyColors.Red);
+            return OxyPalette.Interpolate(256, OxyColors.Blue, OxyColors.Cyan, OxyColors.LightGreen, OxyColors.Yellow, OxyColors.Orange, OxyColors.Red);
         }
 
         /// <summary>Black on a light colour, white on a dark one.</summary>
