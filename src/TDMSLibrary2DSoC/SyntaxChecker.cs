@@ -323,6 +323,8 @@ namespace TDMSLibrary2DSoC
         private static string[] Table(IEnumerable<string> lines, out List<double[]> rows)
         {
             rows = lines.Select(l => Values(l).Select(Number).ToArray()).ToList();
+            if (rows.Count == 0)
+                return new string[] { "Fail", "Error:The file has no values.:0" };
             for (int i = 1; i < rows.Count; i++)
                 if (rows[i].Length != rows[0].Length)
                     return new string[] { "Fail", "Error:Row " + (i + 1) + " has " + rows[i].Length + " values where the first has " + rows[0].Length + ".:" + (i + 1) };

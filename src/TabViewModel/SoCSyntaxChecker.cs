@@ -1401,7 +1401,7 @@ namespace _2DTDMScheduler.TabViewModel
                                     // present, while EditorCheck is false. Once a core is
                                     // finished, no1 has already moved on, so its type is at
                                     // DUTCoreFiles[no1 − 2]. Each core type is handled once.
-                                    if (group == "TI_TIME" && cptraceFilesExist && no1 - 1 <= Int32.Parse(symbol1[1]) && !EditorCheck)
+                                    if (group == "TI_TIME" && cptraceFilesExist && no1 - 1 <= DUTCoreFiles.Count && !EditorCheck)
                                     {
                                         if ((no3 > Int32.Parse(symbol3[1])) && (no2 > Int32.Parse(symbol2[1])))
                                         {
@@ -1420,7 +1420,7 @@ namespace _2DTDMScheduler.TabViewModel
                                         }
                                         else
                                         {
-                                            if (no1 <= Int32.Parse(symbol1[1]) && !distinctval.Contains(DUTCoreFiles[no1 - 1]))
+                                            if (no1 <= DUTCoreFiles.Count && !distinctval.Contains(DUTCoreFiles[no1 - 1]))
                                                 temptime.Add(match2.Groups[gnum].Value);
                                         }
 

@@ -45,6 +45,18 @@ namespace _2DTDMScheduler.Tests
         }
 
         [Fact]
+        public void DesignWithoutCoreTypesFailsNamingTheKey()
+        {
+            using (var files = new DesignFiles())
+            {
+                SyntaxChecker checker = SelectDesign(files, DesignFiles.SoC.Replace("CORETYPE:[(C1) cpu (C2) dsp]", ""));
+                Assert.Equal("FAIL", checker.SCResults.SOCMESSAGES[0]);
+                Assert.StartsWith("Error:CORETYPE should incorporated", checker.SCResults.SOCMESSAGES[1]);
+                Assert.False(checker.SCResults.FLAGENABLED[0]);
+            }
+        }
+
+        [Fact]
         public void MissingCoreTraceWarnsAndTurnsTheProfileOff()
         {
             using (var files = new DesignFiles())
