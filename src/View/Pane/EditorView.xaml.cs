@@ -5,22 +5,15 @@ using _2DTDMScheduler.TabViewModel;
 namespace _2DTDMScheduler.View.Pane
 {
     /// <summary>
-    /// The Editor tab. The documents open at the last exit are reopened when it first loads, and
-    /// the open documents are saved as the layout when the program exits.
+    /// The Editor tab. The documents open at the last exit are reopened when the main window is
+    /// made, and the open documents are saved as the layout when the program exits.
     /// </summary>
     public partial class EditorView : UserControl
     {
-        private bool layoutLoaded;
-
         public EditorView()
         {
             InitializeComponent();
-            Loaded += (s, e) =>
-            {
-                if (layoutLoaded) return;
-                layoutLoaded = true;
-                Workspace.This.ADLayout.LoadLayout();
-            };
+            Workspace.This.ADLayout.LoadLayout();
             Application.Current.Exit += (s, e) => Workspace.This.ADLayout.SaveLayout();
         }
     }
