@@ -206,7 +206,7 @@ namespace TDMSLibrary2DSoC
             string folder = Path.GetDirectoryName(socPath), name = Path.GetFileNameWithoutExtension(socPath);
             string desc = Path.Combine(folder, name + ".desc"), power = Path.Combine(folder, name + ".p"), flp = Path.Combine(folder, name + ".flp");
             File.WriteAllLines(desc, cores.Select((c, i) => "C" + (i + 1) + "\t" + DesignFile.Format(c.Width * c.Height) + "\t0.333\t3.0\t0"));
-            File.WriteAllLines(power, new[] { string.Join("\t", cores.Select((c, i) => "C" + (i + 1))), string.Join("\t", cores.Select(c => DesignFile.Format(c.Power == null ? 1 : c.Power.Cast<double>().Max()))) });
+            File.WriteAllLines(power, cores.Select((c, i) => "C" + (i + 1) + " " + DesignFile.Format(c.Power == null ? 1 : c.Power.Cast<double>().Max())));
             soc.StartInfo = HotSpotRun.Start(hotspotPath, hotspotParams[0] == "WIN", "hotfloorplan", "-f", desc, "-p", power, "-o", flp, "-c", Path.Combine(hotspotPath, "hotspot.config"));
             return soc;
         }
@@ -247,7 +247,7 @@ namespace TDMSLibrary2DSoC
     {
         public static ProcessStartInfo Start(string hotspotPath, bool windows, string tool, params string[] options)
         {
-            string program = Path.Combine(hotspotPath, tool + (windows ? ".exe" : ""));
+            string program = Path.Combine(hotspotPath, tool + ".exe");
             string arguments = string.Join(" ", options.Select(o => o.StartsWith("-") || windows ? o : WslPath(o)));
             return new ProcessStartInfo(windows ? program : "wsl " + WslPath(program), arguments);
         }
@@ -301,12 +301,13 @@ namespace TDMSLibrary2DSoC
         public List<ProcessStartInfo> InstantTemperatureWSL() { return Runs(false); }
 
         /// <summary>
-        /// Writes the design's .ttotal2D from HotSpot's .ttrace (Kelvin): per row the hottest core
-        /// of each island and of the SoC, in Celsius, after a first row at the initial temperature
-        /// (Kelvin), with the time scale of the design's .ptrace.
+        /// Writes the design's .ttotal2D from HotSpot's .ttrace (Celsius): per row the hottest core
+        /// of each island and of the SoC, after a first row at the initial temperature (given in
+        /// Kelvin). Nothing is written when HotSpot left no .ttrace.
         /// </summary>
         public void WriteSoCTtotalFile(string socPath, string initTemp)
         {
+            if (!System.IO.File.Exists(File(".ttrace"))) return;
             var islandOf = new Dictionary<string, int>();
             foreach (string line in System.IO.File.ReadAllLines(socPath).Where(l => l.StartsWith("ISLAND_ASSIGN")))
                 foreach (var entry in DesignFile.EntriesOf(line.Split(':')[1]))
@@ -314,16 +315,15 @@ namespace TDMSLibrary2DSoC
             int islands = islandOf.Values.Max();
             string[] trace = System.IO.File.ReadAllLines(File(".ttrace")).Where(l => l.Trim().Length > 0 && !l.StartsWith("#")).ToArray();
             string[] names = Regex.Split(trace[0].Trim(), @"\s+");
-            TimeScale scale = new SyntaxChecker().getTimeScale(File(".ptrace"));
-            var lines = new List<string> { "# timescale:" + scale.period + ":" + scale.unit };
+            var lines = new List<string>();
             double start = DesignFile.Parse(initTemp) - 273.15;
             lines.Add(string.Join(" ", Enumerable.Repeat(start, islands + 1).Select(t => t.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))));
             foreach (string row in trace.Skip(1))
             {
-                double[] kelvin = Regex.Split(row.Trim(), @"\s+").Select(DesignFile.Parse).ToArray();
-                var maxima = Enumerable.Range(1, islands).Select(i => names.Select((n, k) => new { n, k }).Where(b => islandOf.ContainsKey(b.n) && islandOf[b.n] == i).Select(b => kelvin[b.k]).DefaultIfEmpty(kelvin.Max()).Max()).ToList();
-                maxima.Add(kelvin.Max());
-                lines.Add(string.Join(" ", maxima.Select(t => (t - 273.15).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))));
+                double[] celsius = Regex.Split(row.Trim(), @"\s+").Select(DesignFile.Parse).ToArray();
+                var maxima = Enumerable.Range(1, islands).Select(i => names.Select((n, k) => new { n, k }).Where(b => islandOf.ContainsKey(b.n) && islandOf[b.n] == i).Select(b => celsius[b.k]).DefaultIfEmpty(celsius.Max()).Max()).ToList();
+                maxima.Add(celsius.Max());
+                lines.Add(string.Join(" ", maxima.Select(t => t.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))));
             }
             System.IO.File.WriteAllLines(File(".ttotal2D"), lines);
         }

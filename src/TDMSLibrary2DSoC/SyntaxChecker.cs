@@ -21,7 +21,7 @@ namespace TDMSLibrary2DSoC
         public SyntaxCheckerResults SCResults = new SyntaxCheckerResults();
         private readonly SoCSyntaxChecker checker = new SoCSyntaxChecker(false);
         private readonly GetMetricUnit mu = new GetMetricUnit();
-        private static readonly Regex timeScaleHeader = new Regex(@"^\s*#?\s*timescale\s*:\s*(\d+)\s*:\s*(\w+)");
+        private static readonly Regex timeScaleHeader = new Regex(@"^\s*(?:timescale\s*:|PtracePeriod\s*=)\s*(\d+)\s*:\s*(\w+)");
         private const double Kelvin = 273.15;
 
         private static FileViewModel Doc(string path)
@@ -65,13 +65,13 @@ namespace TDMSLibrary2DSoC
         /// <summary>Checks the .init2D file of a design to be created at socPath.</summary>
         public void checkInit2DSyntax(string init2DPath, string socPath)
         {
-            SCResults.INITMESSAGES = checker.checkInit2DSyntax(Doc(init2DPath));
+            SCResults.INITMESSAGES = new SoCSyntaxChecker(false).checkInit2DSyntax(Doc(init2DPath));
         }
 
         /// <summary>Checks a core data file (.cdf) for a design to be created at socPath.</summary>
         public void checkCoreDataFileSyntax(string cdfPath, string socPath)
         {
-            SCResults.COREDATAMESSAGES = checker.checkCoreDataFileSyntax(Doc(cdfPath));
+            SCResults.COREDATAMESSAGES = new SoCSyntaxChecker(false).checkCoreDataFileSyntax(Doc(cdfPath));
         }
 
         public string[] CheckTestsFromFile(string r2dPath)
@@ -125,14 +125,14 @@ namespace TDMSLibrary2DSoC
         }
 
         /// <summary>
-        /// Checks that a trace has its time-scale header "timescale:&lt;period&gt;:&lt;unit&gt;" (in a
-        /// '#' comment line, or the .cptrace/.cttrace header); a floorplan takes the one of its
-        /// design's .ptrace.
+        /// Checks that a file has a time scale: its own "timescale:&lt;period&gt;:&lt;unit&gt;" header
+        /// (.cptrace/.cttrace), else the "PtracePeriod=&lt;period&gt;:&lt;unit&gt;" of the config.c2d in
+        /// its folder, the period the scheduler sampled the design's traces at.
         /// </summary>
         public string[] checkTimeScale(string path)
         {
             if (ReadTimeScale(path) == null)
-                return new string[] { "Fail", "Error:No time scale (timescale:period:unit) in " + Path.GetFileName(path) + ".:0" };
+                return new string[] { "Fail", "Error:No time scale: " + Path.GetFileName(path) + " has no timescale:period:unit line and its folder no config.c2d with PtracePeriod=period:unit.:0" };
             return new string[] { "OK", "Proceed:Syntax OK." };
         }
 
@@ -144,6 +144,11 @@ namespace TDMSLibrary2DSoC
 
         private TimeScale ReadTimeScale(string path)
         {
+            return TimeScaleLine(path) ?? TimeScaleLine(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path)), "config.c2d"));
+        }
+
+        private TimeScale TimeScaleLine(string path)
+        {
             if (!File.Exists(path)) return null;
             foreach (string line in File.ReadAllLines(path))
             {
@@ -152,7 +157,7 @@ namespace TDMSLibrary2DSoC
                 if (match.Success && mu.unitsByAbrev.TryGetValue(match.Groups[2].Value, out unit) && unit.TIME == 1)
                     return new TimeScale(int.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture), unit.abbrev);
             }
-            return Path.GetExtension(path) == ".flp" ? ReadTimeScale(Path.ChangeExtension(path, ".ptrace")) : null;
+            return null;
         }
 
         /// <summary>
@@ -235,11 +240,11 @@ namespace TDMSLibrary2DSoC
             return check;
         }
 
-        /// <summary>SoC thermal trace (.ttrace, HotSpot's transient output in Kelvin) in Celsius, one curve per core.</summary>
+        /// <summary>SoC thermal trace (.ttrace, HotSpot's transient output in Celsius), one curve per core.</summary>
         public string[] checkTtraceSyntax(string path, TimeScale timescale, List<tMeasurementSet> tm)
         {
             string[] check = checker.checkTtraceSyntaxSimple(Doc(path));
-            if (check[0] == "OK") check = NamedTrace(path, timescale.period, 1, Kelvin, 1, (id, serie) => tm.Add(new tMeasurementSet { coreId = id, thermalSerie = serie }));
+            if (check[0] == "OK") check = NamedTrace(path, timescale.period, 1, 0, 1, (id, serie) => tm.Add(new tMeasurementSet { coreId = id, thermalSerie = serie }));
             return check;
         }
 
@@ -265,7 +270,10 @@ namespace TDMSLibrary2DSoC
             return Steady(path, cores, coreTemperatures);
         }
 
-        /// <summary>HotSpot's grid steady temperatures (.grid.fsteady: "cell temperature" in Kelvin), every cell.</summary>
+        /// <summary>
+        /// HotSpot's grid steady temperatures (.grid.fsteady: "cell temperature" in Kelvin), every
+        /// cell of the first layer (recent versions head each layer with a "Layer &lt;n&gt;:" line).
+        /// </summary>
         public string[] checkGridSteadyTSyntax(string path, Dictionary<string, float> cellTemperatures)
         {
             return Steady(path, int.MaxValue, cellTemperatures);
@@ -273,7 +281,7 @@ namespace TDMSLibrary2DSoC
 
         private string[] Steady(string path, int count, Dictionary<string, float> temperatures)
         {
-            List<string> lines = DataLines(path).Take(count).ToList();
+            List<string> lines = DataLines(path).SkipWhile(l => l.StartsWith("Layer")).TakeWhile(l => !l.StartsWith("Layer")).Take(count).ToList();
             if (lines.Count == 0 || (count != int.MaxValue && lines.Count < count))
                 return new string[] { "Fail", "Error:" + Path.GetFileName(path) + " has fewer temperatures than blocks.:0" };
             temperatures.Clear();
@@ -380,8 +388,8 @@ namespace TDMSLibrary2DSoC
 
         /// <summary>
         /// Checks the HotSpot settings when HotSpot or hotfloorplan is used: the folder holds the
-        /// tools (hotspot, hotfloorplan, with ".exe" on Windows) and hotspot.config, and the initial
-        /// temperature is in [228..450] K. HOTSPOTMESSAGES gets { "HOTSPOT:OK", "Proceed:..." or
+        /// tools (hotspot.exe and hotfloorplan.exe in both modes, as the configuration check wants)
+        /// and hotspot.config, and the initial temperature is in [228..450] K. HOTSPOTMESSAGES gets { "HOTSPOT:OK", "Proceed:..." or
         /// "Warning:..." } or { "HOTSPOT:FAIL", "Error:...", "HotSpot:Error:&lt;text&gt;" ... };
         /// HOTSPOTPARAMETERS gets { WIN or WSL, HotSpot, hotfloorplan, initial temperature, grid }.
         /// </summary>
@@ -394,12 +402,11 @@ namespace TDMSLibrary2DSoC
                 return;
             }
             var errors = new List<string>();
-            string extension = windows ? ".exe" : "";
             if (string.IsNullOrEmpty(hotspotPath) || !Directory.Exists(hotspotPath))
                 errors.Add("HotSpot:Error:The HotSpot folder is not set or does not exist. Check the HotSpot path.");
             else
             {
-                foreach (string tool in new[] { "hotspot" + extension, "hotfloorplan" + extension, "hotspot.config" })
+                foreach (string tool in new[] { "hotspot.exe", "hotfloorplan.exe", "hotspot.config" })
                     if (!File.Exists(Path.Combine(hotspotPath, tool)))
                         errors.Add("HotSpot:Error:" + tool + " is not in the HotSpot folder.");
             }

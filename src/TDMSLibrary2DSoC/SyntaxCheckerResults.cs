@@ -13,7 +13,7 @@ namespace TDMSLibrary2DSoC
         public string[] CONFIGMESSAGES = new string[] { "", "" };
         public string[] FREQCOMPMESSAGES = new string[] { "", "" };
         public string[] HOTSPOTMESSAGES = new string[] { "", "" };
-        /// <summary>HotSpot settings for the later runs: windows, floorplan, grid, initial temperature, HotSpot folder.</summary>
+        /// <summary>HotSpot settings for the later runs: WIN or WSL, HotSpot, hotfloorplan, initial temperature, grid.</summary>
         public string[] HOTSPOTPARAMETERS = new string[5];
 
         /// <summary>

@@ -47,7 +47,8 @@ namespace _2DTDMScheduler.Tests
             using (var files = new DesignFiles())
             {
                 var checker = new SyntaxChecker();
-                string ptotal = files.Write("chip.ptotal2D", "# timescale:10:us\n0.5 0.7 1.2\n0.6 0.8 1.4\n");
+                files.Write("config.c2d", "PtraceEnable=true\nPtracePeriod=10:us\n");
+                string ptotal = files.Write("chip.ptotal2D", "0.5 0.7 1.2\n0.6 0.8 1.4\n");
                 var graph = new powerGraph();
                 Assert.Equal("OK", checker.checkPtotalSyntax(File.ReadAllLines(ptotal), checker.getTimeScale(ptotal), graph.pm)[0]);
                 Assert.Equal(new[] { "I1", "I2", "TP" }, graph.pm.Select(p => p.coreId));
@@ -63,7 +64,7 @@ namespace _2DTDMScheduler.Tests
                 Assert.Equal(2, islands.Count);
 
                 var cores = new List<pMeasurementSet>();
-                string ptrace = files.Write("chip.ptrace", "# timescale:10:us\nC1 C2\n0.5 0.4\n0.7 0.6\n");
+                string ptrace = files.Write("chip.ptrace", "C1\tC2\n0.5\t0.4\n0.7\t0.6\n");
                 Assert.Equal("OK", checker.checkPtraceSyntax(ptrace, checker.getTimeScale(ptrace), cores)[0]);
                 Assert.Equal(new[] { "C1", "C2" }, cores.Select(p => p.coreId));
                 Assert.Equal(new[] { 0.4, 0.6 }, cores[1].powerSerie.Select(p => p.y));
@@ -81,7 +82,8 @@ namespace _2DTDMScheduler.Tests
             using (var files = new DesignFiles())
             {
                 var checker = new SyntaxChecker();
-                string ttotal = files.Write("chip.ttotal2D", "# timescale:10:us\n45.00 45.00 45.00\n50.5 60.25 60.25\n");
+                string config = files.Write("config.c2d", "PtraceEnable=true\nPtracePeriod=10:us\n");
+                string ttotal = files.Write("chip.ttotal2D", "45.00 45.00 45.00\n50.5 60.25 60.25\n");
                 var graph = new thermalGraph();
                 Assert.Equal("OK", checker.checkTtotalSyntax(ttotal, checker.getTimeScale(ttotal), graph.tm)[0]);
                 Assert.Equal(new[] { "I1", "I2", "SoC" }, graph.tm.Select(t => t.coreId));
@@ -93,10 +95,18 @@ namespace _2DTDMScheduler.Tests
                 Assert.Equal("OK", checker.checkTtotalSyntax(ttotal, columns)[0]);
                 Assert.Equal(new[] { 45.0, 60.25 }, columns[2]);
 
+                // HotSpot's transient trace: block names, then one row of degrees Celsius per period.
                 var cores = new List<tMeasurementSet>();
-                string ttrace = files.Write("chip.ttrace", "C1 C2\n318.15 320.15\n");
-                Assert.Equal("OK", checker.checkTtraceSyntax(ttrace, new TimeScale(10, "us"), cores)[0]);
-                Assert.Equal(47.0, cores[1].thermalSerie[0].y, 6);
+                string ttrace = files.Write("chip.ttrace", "C1\tC2\n45.50\t47.00\n46.25\t49.75\n");
+                Assert.Equal("OK", checker.checkTimeScale(ttrace)[0]);
+                Assert.Equal("OK", checker.checkTtraceSyntax(ttrace, checker.getTimeScale(ttrace), cores)[0]);
+                Assert.Equal(new[] { 10.0, 20 }, cores[1].thermalSerie.Select(p => p.x));
+                Assert.Equal(new[] { 47.0, 49.75 }, cores[1].thermalSerie.Select(p => p.y));
+
+                File.Delete(config);
+                string[] missing = checker.checkTimeScale(ttrace);
+                Assert.Equal("Fail", missing[0]);
+                Assert.Contains("config.c2d with PtracePeriod", missing[1]);
             }
         }
 
@@ -108,7 +118,7 @@ namespace _2DTDMScheduler.Tests
                 var checker = new SyntaxChecker();
                 string soc = files.Write("chip.soc", DesignFiles.SoC);
                 string flp = files.Write("chip.flp", "C1\t0.002\t0.003\t0\t0\nC2\t0.002\t0.003\t0.002\t0\n");
-                files.Write("chip.ptrace", "# timescale:5:ns\nC1 C2\n0.5 0.4\n");
+                files.Write("config.c2d", "PtracePeriod=5:ns\n");
                 var graph = new floorplanGraph();
                 Assert.Equal("OK", checker.checkFLPSyntax(flp, graph.benchsolution)[0]);
                 Assert.Equal(0.002, graph.benchsolution[1].p.x);
@@ -121,16 +131,15 @@ namespace _2DTDMScheduler.Tests
                 Assert.Equal("OK", checker.checkSteadyTSyntax(files.Write("chip.fsteady", "C1\t318.15\nC2\t328.15\niface_C1\t300\n"), 2, temperatures)[0]);
                 Assert.Equal(new[] { "C1", "C2" }, temperatures.Keys);
                 Assert.Equal(55.0f, temperatures["C2"], 3);
-                Assert.Equal("OK", checker.checkGridSteadyTSyntax(files.Write("chip.grid.fsteady", "0\t318.15\n1\t319.15\n2\t320.15\n3\t321.15\n"), temperatures)[0]);
-                Assert.Equal(4, temperatures.Count);
+                Assert.Equal("OK", checker.checkGridSteadyTSyntax(files.Write("chip.grid.fsteady", "Layer 0:\n0\t318.15\n1\t319.15\n\nLayer 1:\n0\t310.15\n1\t311.15\n"), temperatures)[0]);
+                Assert.Equal(new[] { 45.0f, 46.0f }, temperatures.Values.Select(t => (float)System.Math.Round(t, 2)));
             }
         }
 
         [Theory]
-        [InlineData("chip.ptotal2D", "# timescale:10:us\n0.5 0.7\n0.5 abc\n", "Error:Check syntax in .ptotal2D file (Line 3)")]
+        [InlineData("chip.ptotal2D", "0.5 0.7\n0.5 abc\n", "Error:Check syntax in .ptotal2D file (Line 2)")]
         [InlineData("chip.flp", "C1\t0.002\t0.003\t0\n", "Error:Check syntax in .flp file (Line 1)")]
         [InlineData("chip.ttrace", "C1 C2\n318.15\n", "Error:Check syntax in .ttrace file")]
-        [InlineData("chip.ptrace", "C1 C2\n0.5 0.4\n", "Error:No time scale")]
         [InlineData("chip.fsteady", "C1\t318.15\n", "Error:chip.fsteady has fewer temperatures than blocks")]
         public void MalformedFileGivesItsCheckersError(string name, string text, string error)
         {
@@ -144,7 +153,6 @@ namespace _2DTDMScheduler.Tests
                     case ".ptotal2D": result = checker.checkPtotalSyntax(path, 1f, new List<List<double>>()); break;
                     case ".flp": result = checker.checkFLPSyntax(path, new List<cRectangle>()); break;
                     case ".ttrace": result = checker.checkTtraceSyntax(path, new TimeScale(10, "us"), new List<tMeasurementSet>()); break;
-                    case ".ptrace": result = checker.checkTimeScale(path); break;
                     default: result = checker.checkSteadyTSyntax(path, 2, new Dictionary<string, float>()); break;
                 }
                 Assert.Equal("Fail", result[0]);

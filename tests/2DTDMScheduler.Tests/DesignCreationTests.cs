@@ -47,6 +47,7 @@ namespace _2DTDMScheduler.Tests
                 Assert.Equal("OK", sycheck.checkFLPSyntax(Path.ChangeExtension(socPath, ".flp"), blocks)[0]);
                 Assert.Equal(new[] { 0.002, 0.003 }, new[] { blocks[1].width, blocks[1].height });
                 Assert.Contains("TI_TIME:[(C1,F1,V1) 20 ", File.ReadAllText(socPath));
+                Assert.Equal(new[] { "C1 1.2", "C2 1.2" }, File.ReadAllLines(Path.ChangeExtension(socPath, ".p")));
             }
         }
 
@@ -92,8 +93,7 @@ namespace _2DTDMScheduler.Tests
                 Assert.Equal(status, messages[0]);
                 Assert.Equal(kind, messages[1].Split(':')[0]);
                 if (kind == "Error")
-                    Assert.Equal(new[] { "hotspot is not in the HotSpot folder.", "hotfloorplan is not in the HotSpot folder.", "The initial temperature should be a number of Kelvin in the range [228..450]." },
-                                 messages.Skip(2).Select(m => m.Split(':')[2]));
+                    Assert.Equal(new[] { "The initial temperature should be a number of Kelvin in the range [228..450]." }, messages.Skip(2).Select(m => m.Split(':')[2]));
             }
         }
 
@@ -108,7 +108,7 @@ namespace _2DTDMScheduler.Tests
 
             var grid = new hotspotConf2D(@"C:\d\chip\chip.soc", @"C:\hs", new[] { "WSL", "true", "false", "318.15", "true" });
             List<ProcessStartInfo> wsl = grid.InstantTemperatureWSL();
-            Assert.Equal("wsl /mnt/c/hs/hotspot", wsl[0].FileName);
+            Assert.Equal("wsl /mnt/c/hs/hotspot.exe", wsl[0].FileName);
             Assert.Equal(new[] { 7, 9 }, wsl.Select(r => r.Arguments.Split('-').Length));
             Assert.Contains("model_type grid", wsl[0].Arguments);
             Assert.Contains("-p /mnt/c/d/chip/chip.ptrace", wsl[1].Arguments);
@@ -119,18 +119,26 @@ namespace _2DTDMScheduler.Tests
         {
             using (var files = new DesignFiles())
             {
-                string soc = files.Write("chip.soc", DesignFiles.SoC);
-                files.Write("chip.ptrace", "# timescale:10:us\nC1 C2\n0.5 0.4\n");
-                files.Write("chip.ttrace", "C1\tC2\n320.15\t330.15\n");
-                new hotspotConf2D(soc, files.Folder, new[] { "WIN", "true", "false", "318.15", "false" }).WriteSoCTtotalFile(soc, "318.15");
+                string soc = files.Write("chip.soc", "ISLAND_ASSIGN:[(C1) I1 (C2) I1 (C3) I2]\n");
+                files.Write("config.c2d", "PtracePeriod=10:us\n");
+                string ttrace = files.Write("chip.ttrace", "C1\tC2\tC3\n47.00\t52.00\t50.00\n60.00\t55.00\t58.00\n");
+                var hotspot = new hotspotConf2D(soc, files.Folder, new[] { "WIN", "true", "false", "318.15", "false" });
+                hotspot.WriteSoCTtotalFile(soc, "318.15");
 
                 var sycheck = new SyntaxChecker();
                 var columns = new List<List<double>>();
                 string ttotal = Path.ChangeExtension(soc, ".ttotal2D");
                 Assert.Equal("OK", sycheck.checkTtotalSyntax(ttotal, columns)[0]);
-                Assert.Equal(new[] { 45.0, 47 }, columns[0]);
-                Assert.Equal(new[] { 45.0, 57 }, columns[2]);
+                Assert.Equal(new[] { 45.0, 52, 60 }, columns[0]);
+                Assert.Equal(new[] { 45.0, 50, 58 }, columns[1]);
+                Assert.Equal(new[] { 45.0, 52, 60 }, columns[2]);
                 Assert.Equal(10, sycheck.getTimeScale(ttotal).period);
+
+                // A failed HotSpot run leaves no trace, and then no total is written.
+                File.Delete(ttrace);
+                File.Delete(ttotal);
+                hotspot.WriteSoCTtotalFile(soc, "318.15");
+                Assert.False(File.Exists(ttotal));
             }
         }
 
