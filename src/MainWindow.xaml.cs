@@ -847,9 +847,15 @@ namespace _2DTDMScheduler
                     if (userClickedOK == true)
                     {
                         string SOCIPCore = openFileDialog.FileName;
-                        // The cptrace file is handed on with fixed arguments 1 and false. No
-                        // result is read back here.
+                        // The cptrace file is handed on with fixed arguments 1 and false. The
+                        // result is shown like a core data file's check: the label, then the text.
                         sycheck.handlecptrace(SOCIPCore, 1, false);
+                        string[] messages2d = sycheck.SCResults.COREDATAMESSAGES;
+                        string kind = messages2d[1].Split(':')[0];
+                        Color color = kind == "Warning" ? Colors.Yellow : kind == "Error" ? Colors.Red : Colors.GreenYellow;
+                        consoleControl.WriteOutput(messages2d[0].Split(':')[0] + (kind == "Warning" ? " warnings" : kind == "Error" ? " errors" : "") + "\n", color);
+                        consoleControl.WriteOutput(messages2d[1].Substring(messages2d[1].IndexOf(':') + 1) + "\n", color);
+                        consoleTab.Focus();
                     }
                     if (listViewItem.IsSelected)
                         listView.SelectedItems.Clear();
@@ -1554,7 +1560,8 @@ namespace _2DTDMScheduler
                     // modally.
                     this.Visibility = Visibility.Collapsed;
                     window.ShowDialog();                                      
-                                        
+                    if (listViewItem.IsSelected)
+                        listView.SelectedItems.Clear();
                 }
 
             }

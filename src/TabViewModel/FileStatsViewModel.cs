@@ -3,13 +3,16 @@ using _2DTDMScheduler.AvalonCommand;
 
 namespace _2DTDMScheduler.TabViewModel
 {
-    /// <summary>The stats pane: the syntax-check result of the active document.</summary>
+    /// <summary>The stats pane: the syntax-check result of the active document, updated when another becomes active.</summary>
     public class FileStatsViewModel : ToolViewModel
     {
         private string category = "", message = "", errorLine = "";
         private RelayCommand clearCommand;
 
-        public FileStatsViewModel() : base("File Stats") { }
+        public FileStatsViewModel() : base("File Stats")
+        {
+            Workspace.This.ActiveDocumentChanged += (sender, e) => updateSyntaxChecker();
+        }
 
         public string Category { get { return category; } private set { category = value; RaisePropertyChanged("Category"); } }
         public string Message { get { return message; } private set { message = value; RaisePropertyChanged("Message"); } }

@@ -8,18 +8,16 @@ using System.Windows.Input;
 
 namespace Apex.MVVM
 {
-    /// <summary>Describes a view-model property: its name, type and default value.</summary>
+    /// <summary>Describes a view-model property: its name and default value.</summary>
     public class NotifyingProperty
     {
         public NotifyingProperty(string name, Type type, object defaultValue)
         {
             Name = name;
-            Type = type;
             DefaultValue = defaultValue;
         }
 
         public string Name { get; private set; }
-        public Type Type { get; private set; }
         public object DefaultValue { get; private set; }
     }
 

@@ -16,7 +16,6 @@ namespace ConsoleControl.WPF
     {
         public Process Process { get; internal set; }
         public string ProcessFileName { get; internal set; } = "";
-        public string ProcessArguments { get; internal set; } = "";
 
         public bool IsProcessRunning
         {
@@ -97,7 +96,6 @@ namespace ConsoleControl.WPF
             }
             ProcessInterface.Process = process;
             ProcessInterface.ProcessFileName = fileName;
-            ProcessInterface.ProcessArguments = arguments;
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();
         }

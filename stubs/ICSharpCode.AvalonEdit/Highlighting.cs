@@ -18,26 +18,18 @@ namespace ICSharpCode.AvalonEdit.Highlighting
         public IList<string> Keywords { get; } = new List<string>();
     }
 
-    /// <summary>Registry of highlighting definitions, looked up by name or file extension.</summary>
+    /// <summary>Registry of highlighting definitions, looked up by file extension.</summary>
     public class HighlightingManager
     {
-        private readonly Dictionary<string, IHighlightingDefinition> byName = new Dictionary<string, IHighlightingDefinition>();
         private readonly Dictionary<string, IHighlightingDefinition> byExtension = new Dictionary<string, IHighlightingDefinition>(StringComparer.OrdinalIgnoreCase);
 
         public static HighlightingManager Instance { get; } = new HighlightingManager();
 
         public void RegisterHighlighting(string name, string[] extensions, IHighlightingDefinition highlighting)
         {
-            byName[name] = highlighting;
             if (extensions != null)
                 foreach (string extension in extensions)
                     byExtension[extension] = highlighting;
-        }
-
-        public IHighlightingDefinition GetDefinition(string name)
-        {
-            IHighlightingDefinition definition;
-            return byName.TryGetValue(name, out definition) ? definition : null;
         }
 
         public IHighlightingDefinition GetDefinitionByExtension(string extension)

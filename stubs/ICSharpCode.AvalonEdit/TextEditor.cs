@@ -69,7 +69,8 @@ namespace ICSharpCode.AvalonEdit
         {
             if (lineNumbers.Visibility != Visibility.Visible) return;
             var numbers = new StringBuilder();
-            for (int i = 1; i <= textBox.LineCount || i == 1; i++) numbers.Append(i).Append('\n');
+            int lines = textBox.Text.Split('\n').Length;
+            for (int i = 1; i <= lines; i++) numbers.Append(i).Append('\n');
             lineNumbers.Text = numbers.ToString().TrimEnd('\n');
         }
     }

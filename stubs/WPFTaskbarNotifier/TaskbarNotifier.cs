@@ -31,7 +31,7 @@ namespace WPFTaskbarNotifier
         public int StayOpenMilliseconds { get; set; } = 1000;
         public int HidingMilliseconds { get; set; } = 1000;
 
-        private double HiddenTop { get { return SystemParameters.WorkArea.Bottom; } }
+        private double HiddenTop { get { return SystemParameters.VirtualScreenTop + SystemParameters.VirtualScreenHeight; } }
         private double OpenTop { get { return SystemParameters.WorkArea.Bottom - ActualHeight; } }
 
         /// <summary>Opens at the lower right of the work area, stays open, then hides again.</summary>
@@ -46,7 +46,7 @@ namespace WPFTaskbarNotifier
             });
         }
 
-        /// <summary>Hides the window at once, below the work area.</summary>
+        /// <summary>Hides the window at once, below the screen, where it covers no tray icon.</summary>
         public void ForceHidden()
         {
             stayOpenTimer.Stop();

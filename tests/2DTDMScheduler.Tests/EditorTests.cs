@@ -30,6 +30,24 @@ namespace _2DTDMScheduler.Tests
         }
 
         [Fact]
+        public void SwitchingDocumentsShowsTheActiveOnesCheck()
+        {
+            using (var files = new DesignFiles())
+            {
+                FileViewModel broken = Workspace.Open(files.Write("broken.soc", DesignFiles.SoC.Replace("TDM_FQ:[(F1) 100 (F2) 200]:MHz", "")));
+                Workspace.Check(broken);
+                FileViewModel tam = Workspace.Open(files.Write("chip.tam", DesignFiles.TAM));
+                Workspace.ActiveDocument = tam;
+                Workspace.Check(tam);
+                Assert.Equal(tam.SyntaxMessage[1], Workspace.FileStats.Message);
+
+                Workspace.ActiveDocument = broken;
+                Assert.Equal("Error", Workspace.FileStats.Category);
+                Assert.Equal(broken.SyntaxMessage[1], Workspace.FileStats.Message);
+            }
+        }
+
+        [Fact]
         public void FileTypeWithoutCheckSaysSo()
         {
             using (var files = new DesignFiles())
