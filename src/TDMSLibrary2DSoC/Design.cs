@@ -315,9 +315,8 @@ namespace TDMSLibrary2DSoC
             int islands = islandOf.Values.Max();
             string[] trace = System.IO.File.ReadAllLines(File(".ttrace")).Where(l => l.Trim().Length > 0 && !l.StartsWith("#")).ToArray();
             string[] names = Regex.Split(trace[0].Trim(), @"\s+");
-            var lines = new List<string>();
             double start = DesignFile.Parse(initTemp) - 273.15;
-            lines.Add(string.Join(" ", Enumerable.Repeat(start, islands + 1).Select(t => t.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))));
+            var lines = new List<string> { string.Join(" ", Enumerable.Repeat(start, islands + 1).Select(t => t.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))) };
             foreach (string row in trace.Skip(1))
             {
                 double[] celsius = Regex.Split(row.Trim(), @"\s+").Select(DesignFile.Parse).ToArray();

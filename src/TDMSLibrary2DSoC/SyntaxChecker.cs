@@ -389,8 +389,8 @@ namespace TDMSLibrary2DSoC
         /// <summary>
         /// Checks the HotSpot settings when HotSpot or hotfloorplan is used: the folder holds the
         /// tools (hotspot.exe and hotfloorplan.exe in both modes, as the configuration check wants)
-        /// and hotspot.config, and the initial temperature is in [228..450] K. HOTSPOTMESSAGES gets { "HOTSPOT:OK", "Proceed:..." or
-        /// "Warning:..." } or { "HOTSPOT:FAIL", "Error:...", "HotSpot:Error:&lt;text&gt;" ... };
+        /// and hotspot.config, and the initial temperature is in [228..450] K. HOTSPOTMESSAGES gets
+        /// { "HOTSPOT:OK", "Proceed:..." or "Warning:..." } or { "HOTSPOT:FAIL", "Error:...", "HotSpot:Error:&lt;text&gt;" ... };
         /// HOTSPOTPARAMETERS gets { WIN or WSL, HotSpot, hotfloorplan, initial temperature, grid }.
         /// </summary>
         public void checkHotspotParameters(string socPath, bool enHotspot, string hotspotPath, bool windows, string initTemp, bool enFloorplan, bool grid)
