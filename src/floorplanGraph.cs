@@ -865,8 +865,7 @@ namespace _2DTDMScheduler
             {
                 try
                 {
-                    // pm is filled by the checker and is not cleared here, so repeated loads
-                    // depend on how the checker treats an existing list.
+                    // pm is filled by the checker and is not cleared here; ClearModel empties it.
                     string[] checker2 = sycheckgraphs.checkPtraceSyntaxFP(ptraceFile, powerperiod, pm);
                     if (checker2[0] != "OK")
                     {

@@ -144,6 +144,7 @@ namespace TDMSLibrary2DSoC
 
         private TimeScale ReadTimeScale(string path)
         {
+            if (string.IsNullOrEmpty(path)) return null;
             return TimeScaleLine(path) ?? TimeScaleLine(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path)), "config.c2d"));
         }
 
@@ -250,6 +251,7 @@ namespace TDMSLibrary2DSoC
 
         public string[] checkTtraceSyntaxFP(string path, TimeScale timescale, List<tMeasurementSet> tm)
         {
+            tm.Clear();
             return checkTtraceSyntax(path, timescale, tm);
         }
 

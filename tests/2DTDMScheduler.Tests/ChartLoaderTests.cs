@@ -57,6 +57,8 @@ namespace _2DTDMScheduler.Tests
                 var total = (LineSeries)graph.powerModel.Series[2];
                 Assert.Equal(new[] { 0.0, 10, 20 }, total.Points.Select(p => p.X));
                 Assert.Equal(1.4e6, total.Points[2].Y, 3);
+                // A cancelled file dialog leaves the chart's name empty: no time scale, no throw.
+                Assert.Equal(0, checker.getTimeScale("").period);
 
                 var islands = new List<List<double>>();
                 Assert.Equal("OK", checker.checkPtotalSyntax(ptotal, 1000f, islands)[0]);
@@ -126,6 +128,12 @@ namespace _2DTDMScheduler.Tests
                 Assert.Equal(new[] { 0, 1 }, islands.Select(m => m.DetectorId));
                 TimeScale playback = checker.getTimeScale(flp);
                 Assert.Equal(new object[] { 5, "ns" }, new object[] { playback.period, playback.unit });
+
+                // Thermal playback of one design, then of another, into the floorplan's one list.
+                var frames = new List<tMeasurementSet>();
+                Assert.Equal("OK", checker.checkTtraceSyntaxFP(files.Write("chip.ttrace", "C1\tC2\n45.50\t47.00\n"), playback, frames)[0]);
+                Assert.Equal("OK", checker.checkTtraceSyntaxFP(files.Write("other.ttrace", "C1\tC2\n50.00\t52.00\n"), playback, frames)[0]);
+                Assert.Equal(new[] { 50.0, 52.0 }, frames.Select(t => t.thermalSerie[0].y));
 
                 var temperatures = new Dictionary<string, float>();
                 Assert.Equal("OK", checker.checkSteadyTSyntax(files.Write("chip.fsteady", "C1\t318.15\nC2\t328.15\niface_C1\t300\n"), 2, temperatures)[0]);
