@@ -150,12 +150,13 @@ namespace _2DTDMScheduler.TabViewModel
                 // }.
                 string[] temp = lines[i].Trim().Split('#')[0].Trim().Split(':');
                 
-                // This message goes into checktemp, but it is not added to errorStack, so it does
-                // not appear in the result.
+                // A line with text but no colon is an error; an indented comment leaves no text.
                 if (temp.Length < 2)
                 {
                     checktemp[0] = "Fail";
                     checktemp[1] = "Error:Check Parameters. Wrong syntax or some value is missing.:" + (countlines + 1);
+                    if (temp[0].Length > 0)
+                        errorStack.Add(checktemp[1]);
                 }
                 else
                 {
@@ -261,7 +262,7 @@ namespace _2DTDMScheduler.TabViewModel
                     {
                         InputStringParameters.Add(temp[0]);
                         if (temp.Length == 3)
-                            checktempunits = checkUnitsSyntax(temp[2], "MAX_ATE_F", 16, countlines);
+                            checktempunits = checkUnitsSyntax(temp[2], "F_ISLAND", 16, countlines);
                         else
                         {
                             checktempunits[0] = "Fail";
@@ -1519,7 +1520,7 @@ namespace _2DTDMScheduler.TabViewModel
         private string[] checkUnitsSyntax(string input, string group, int uhashcode, int countlines)
         {
             string[] errorCheck = new string[] { "OK", "Proceed:OK","0" };
-            string s = "(?<" + group + ">{^m$|^cm$|^mm$|^um$|^nm$|^V$|^mV$|^uV$|^GHz$|^MHz$|^KHz$|^Hz$|^s$|^ms$|^us$|^ns$|^ps$|^KW$|^W$|^mW$|^uW$|^nW$)";
+            string s = "(?<" + group + ">^m$|^cm$|^mm$|^um$|^nm$|^V$|^mV$|^uV$|^GHz$|^MHz$|^KHz$|^Hz$|^s$|^ms$|^us$|^ns$|^ps$|^KW$|^W$|^mW$|^uW$|^nW$)";
             Regex myreg = new Regex(s);
             input = input.Trim().Replace(" ", "").Replace("\t", "").Split('#')[0];
             int[] gnums = myreg.GetGroupNumbers();
@@ -1597,6 +1598,8 @@ namespace _2DTDMScheduler.TabViewModel
                 {
                     checktemp[0] = "Fail";
                     checktemp[1] = "Error:Check Parameters. Wrong syntax or some value is missing.:" + (countlines + 1);
+                    if (temp[0].Length > 0)
+                        errorStack.Add(checktemp[1]);
                 }
                 else
                 {
@@ -1742,15 +1745,14 @@ namespace _2DTDMScheduler.TabViewModel
             List<string> OptionalParam = new List<string> { "P_ISLAND" };
             int NoOfIslands = 0;
             int NoOfVoltageLevels = 0;
+            int NoOfFrequencyValues = 0;
             List<string> var = new List<string>();
             List<string> differences = new List<string>();
             List<string> differences2 = new List<string>();
             bool gotIslands = false;
             string[] lines = File.ReadAllLines(Init2DFile.FilePath);
-            // The island count is taken from the file length, on the assumption that every line
-            // other than 7 is an island line. Example: 10 lines give 3 islands. Blank and comment
-            // lines count toward the 10.
-            NoOfIslands = lines.Length - 7;
+            // The island count is the number of lines whose key starts with "Island".
+            NoOfIslands = lines.Count(l => l.Split('#')[0].Trim().StartsWith("Island"));
             for (int i = 0; i < lines.Length; i++)
             {
                 if (lines[i] == "" || lines[i].StartsWith("#"))
@@ -1763,6 +1765,8 @@ namespace _2DTDMScheduler.TabViewModel
                 {
                     checktemp[0] = "Fail";
                     checktemp[1] = "Error:Check Parameters. Wrong syntax or some value is missing.:" + (countlines + 1);
+                    if (temp[0].Length > 0)
+                        errorStack.Add(checktemp[1]);
                 }
                 else
                 {
@@ -1846,9 +1850,7 @@ namespace _2DTDMScheduler.TabViewModel
                         tempvar[0] = "F"; tempvar[1] = "0";
                         tempvar2[0] = ""; tempvar2[1] = "0";
                         checktemp = checkSoCSimpleVectorWithValueSyntax(Init2DFile.FilePath, temp[1], tempvar, tempvar2, "TDM_FQ", false, false, true, countlines);
-                        // The TDM_FQ count is stored in NoOfVoltageLevels. Lines after it, such as
-                        // P_ISLAND, are not affected.
-                        NoOfVoltageLevels = Int32.Parse(checktemp[2]);
+                        NoOfFrequencyValues = Int32.Parse(checktemp[2]);
                         if (checktemp[0] != "OK")
                             errorStack.Add(checktemp[1]);
                         if (checktempunits[0] != "OK")
@@ -1986,6 +1988,8 @@ namespace _2DTDMScheduler.TabViewModel
                 {
                     checktemp[0] = "Fail";
                     checktemp[1] = "Error:Check Parameters. Wrong syntax or some value is missing.:" + (countlines + 1);
+                    if (temp[0].Length > 0)
+                        errorStack.Add(checktemp[1]);
                 }
                 else
                 {
@@ -2148,6 +2152,8 @@ namespace _2DTDMScheduler.TabViewModel
                         checktemp = checkSoCSimpleVectorWithValueSyntax(CDFFile.FilePath, temp[1], tempvar, tempvar2, "SP_CORE", true, false, true, countlines);
                         if (checktemp[0] != "OK")
                             errorStack.Add(checktemp[1]);
+                        if (checktempunits[0] != "OK")
+                            errorStack.Add(checktempunits[1]);
                     }
                     if (temp[0] == "CORE_WRAPPER_PP")
                     {
@@ -2155,10 +2161,6 @@ namespace _2DTDMScheduler.TabViewModel
                         checktemp = checkSoCSimpleValueSyntax(temp[1], "CORE_WRAPPER_PP", countlines);
                         if (checktemp[0] != "OK")
                             errorStack.Add(checktemp[1]);
-                        // checktempunits is never set for this key, so this test sees whatever an
-                        // earlier line left in it.
-                        if (checktempunits[0] != "OK")
-                            errorStack.Add(checktempunits[1]);
                     }
                     if (temp[0] == "FACTOR")
                     {
@@ -2282,7 +2284,7 @@ namespace _2DTDMScheduler.TabViewModel
                 string[] temp = lines[i].Split('#')[0].Trim().Split('=');
                 if (temp.Length < 2)
                 {
-                    errorStack.Add("Check Parameters. Wrong syntax or some value is missing.:" + (countlines + 1));
+                    errorStack.Add("Check Parameters:Error:Wrong syntax or some value is missing.:" + (countlines + 1));
                 }
                 else
                 {
@@ -2400,7 +2402,7 @@ namespace _2DTDMScheduler.TabViewModel
                         if (temp[1].Trim().Split('#')[0].Trim().Length == 0)
                             errorStack.Add("Step:Error:No value.:" + (countlines + 1));
                         double val;
-                        if (!Double.TryParse(temp[1].Trim().Split('#')[0].Trim(), out val))
+                        if (!Double.TryParse(temp[1].Trim().Split('#')[0].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
                             errorStack.Add("Step:Error:Accepted values are of float type.:" + (countlines + 1));
                         else
                         {
@@ -2502,7 +2504,7 @@ namespace _2DTDMScheduler.TabViewModel
                             errorStack.Add("PtracePeriod:Error:No value.:" + (countlines + 1));
                         float val;
                         // Only the part before the unit is parsed. With "200:us" that is "200".
-                        if (!float.TryParse(temp[1].Trim().Split(':')[0].Trim().Split('#')[0].Trim(), out val))
+                        if (!float.TryParse(temp[1].Trim().Split(':')[0].Trim().Split('#')[0].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
                             errorStack.Add("PtracePeriod:Error:Accepted values are of float type.:" + (countlines + 1));
                         
                     }
@@ -2599,7 +2601,7 @@ namespace _2DTDMScheduler.TabViewModel
                                 else
                                 {
                                     double val;
-                                    if (!Double.TryParse(temp[1].Trim().Split(' ')[1].Split(':')[0].Split('#')[0].Trim(), out val))
+                                    if (!Double.TryParse(temp[1].Trim().Split(' ')[1].Split(':')[0].Split('#')[0].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
                                         errorStack.Add("PowerConstraint:Error:Accepted values are of float type.:" + (countlines + 1));
                                 }
                             }
@@ -2641,7 +2643,7 @@ namespace _2DTDMScheduler.TabViewModel
                                     errorStack.Add("hotspotParam:Error:Accepted values are true / false (hotfloorplan, 3rd parameter). :" + (countlines + 1));
                                 int val;
                                 float valFloat;
-                                if (!Single.TryParse(temp[1].Trim().Split('#')[0].Trim().Split(':')[3], out valFloat))
+                                if (!Single.TryParse(temp[1].Trim().Split('#')[0].Trim().Split(':')[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out valFloat))
                                     errorStack.Add("hotspotParam:Error:Accepted values are floats (Kelvin Temperature).:" + (countlines + 1));
                                 else
                                 {

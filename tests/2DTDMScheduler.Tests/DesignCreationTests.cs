@@ -70,8 +70,9 @@ namespace _2DTDMScheduler.Tests
                 sycheck.checkSoCSyntax(socPath);
                 Assert.Equal("OK", sycheck.SCResults.SOCMESSAGES[0]);
 
+                // A comment line is not an island: the two islands of V_ASSIGN still pass.
                 File.WriteAllText(dsp, DesignFiles.CoreData(40).Replace("GEOMETRY:[0 0 2 3]:mm\n", ""));
-                design = Create(files, soc2d, files.Write("ip.init2D", DesignFiles.Init2D), out socPath);
+                design = Create(files, soc2d, files.Write("ip.init2D", "# two islands\n" + DesignFiles.Init2D), out socPath);
                 string error = Assert.Single(design.COREMESSAGE);
                 Assert.StartsWith("CDF:dsp  GEOMETRY should incorporated in core data file.", error);
                 Assert.EndsWith(":Error", error);
@@ -173,9 +174,18 @@ namespace _2DTDMScheduler.Tests
                     "ThermalEnable=true", "RegisterOutput=false", "PowerEnable=true", "PowerConstraint=TotalSoC 1000:uW", "InitFreq=max",
                     "hotspotParam=WIN:false:false:318.15:2:false", "SchedulerPath=" + scheduler, "HotSpotPath=" + files.Folder, "Units=nm,um,V,MHz,us,uW,um^2"));
                 var sycheck = new SyntaxChecker();
-                sycheck.checkConfigSyntax(config, new createSoC());
+                // The file's dot decimals read the same where the decimal separator is a comma.
+                var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try { sycheck.checkConfigSyntax(config, new createSoC()); }
+                finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
                 Assert.Equal("config:Warnings", sycheck.SCResults.CONFIGMESSAGES[0]);
                 Assert.DoesNotContain(sycheck.SCResults.CONFIGMESSAGES, m => m.StartsWith("Error"));
+
+                File.AppendAllText(config, "\nMethod GRD\n");
+                sycheck.checkConfigSyntax(config, new createSoC());
+                Assert.Equal("config:FAIL", sycheck.SCResults.CONFIGMESSAGES[0]);
+                Assert.Contains("Error:Check Parameters-Wrong syntax or some value is missing.:27", sycheck.SCResults.CONFIGMESSAGES);
             }
         }
     }
