@@ -50,8 +50,8 @@ namespace _2DTDMScheduler
                 // The password value goes through KeyEncrypt first, so the database must hold
                 // passwords encrypted the same way.
                 sqlcom.Parameters.AddWithValue("@pass", System.Convert.ToString(cryptoEngine.KeyEncrypt(PassTextBox.Password)));
-                // Only the query is guarded; any exception from it, not just a lost connection,
-                // ends up as the database message.
+                // Only the query is guarded; a closed connection is reported as the database
+                // message, any other failure by its own message.
                 try
                 {
                     // The procedure must return 1 for a match; any other value, including an empty
@@ -87,9 +87,14 @@ namespace _2DTDMScheduler
                         errormessage.Text = "Sorry! Please enter existing emailid/password.";
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    errormessage.Text = "Cannot connect to Database.";
+                    errormessage.Text = conn.con.State == ConnectionState.Open ? ex.Message : "Cannot connect to Database.";
+                }
+                finally
+                {
+                    sqlcom.Dispose();
+                    conn.con.Dispose();
                 }
             }
         }

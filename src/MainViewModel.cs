@@ -20,11 +20,7 @@ namespace _2DTDMScheduler
         NotifyingProperty MessageStateProperty = new NotifyingProperty("MessageState", typeof(string), default(string));
         NotifyingProperty EditorStateProperty = new NotifyingProperty("EditorState", typeof(string), default(string));
         NotifyingProperty EditorLineStateProperty = new NotifyingProperty("EditorLineState", typeof(string), default(string));
-        /// <summary>
-        /// CorePower is registered as a double with default 0.0, but the property casts the stored
-        /// value to string, so the value kept here must be a string when it is read.
-        /// </summary>
-        NotifyingProperty CorePowerProperty = new NotifyingProperty("CorePower", typeof(double), (double)(0.0));
+        NotifyingProperty CorePowerProperty = new NotifyingProperty("CorePower", typeof(string), default(string));
         NotifyingProperty TimeIndexProperty = new NotifyingProperty("TimeIndex", typeof(int), (int)(0));
 
         /// <summary>

@@ -603,6 +603,8 @@ namespace _2DTDMScheduler
             // Unchecking pop-ups also raises CheckBox_Unchecked, which closes the notifier again.
             // The closing is harmless when it is already closed, because of the null check there.
             checkNotifications.IsChecked = false;
+            // Without the tray icon a hidden main window could no longer be reached.
+            if (!IsVisible) NotifyIconConfigure_Click(sender, e);
         }
 
         private void ClearNotifications_Click(object sender, EventArgs e)
@@ -1531,8 +1533,8 @@ namespace _2DTDMScheduler
 
         private void StartNewProcessCommand_Executed()
         {
-            // The scheduler gets the configuration path followed by the argument "0".
-            consoleControl.StartProcess(process.Text, CONFIG + " 0");
+            // The scheduler gets the quoted configuration path followed by the argument "0".
+            consoleControl.StartProcess(process.Text, "\"" + CONFIG + "\" 0");
             UpdateProcessState();
         }
 

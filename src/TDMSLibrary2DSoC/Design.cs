@@ -242,13 +242,16 @@ namespace TDMSLibrary2DSoC
         }
     }
 
-    /// <summary>A run of a HotSpot tool on Windows, or through WSL with the paths as WSL sees them.</summary>
+    /// <summary>
+    /// A run of a HotSpot tool on Windows, or through WSL with the paths as WSL sees them. A value
+    /// with spaces, such as a design folder's path, is quoted so that it stays one argument.
+    /// </summary>
     internal static class HotSpotRun
     {
         public static ProcessStartInfo Start(string hotspotPath, bool windows, string tool, params string[] options)
         {
             string program = Path.Combine(hotspotPath, tool + ".exe");
-            string arguments = string.Join(" ", options.Select(o => o.StartsWith("-") || windows ? o : WslPath(o)));
+            string arguments = string.Join(" ", options.Select(o => o.StartsWith("-") || windows ? o : WslPath(o)).Select(o => o.Contains(" ") ? "\"" + o + "\"" : o));
             return new ProcessStartInfo(windows ? program : "wsl " + WslPath(program), arguments);
         }
 

@@ -273,6 +273,9 @@ namespace _2DTDMScheduler.TabViewModel
                 if (result == System.Windows.MessageBoxResult.Yes)
                 {
                     this.Save(fileToClose);
+                    // A cancelled save dialog leaves the edits unsaved, so the file stays open.
+                    if (fileToClose.IsDirty)
+                        return;
                 }
 
             }
@@ -286,10 +289,11 @@ namespace _2DTDMScheduler.TabViewModel
             if (fileToSave.FilePath == null  || saveAsFlag)
             {
                 var dlg = new SaveFileDialog();
-                // Dismissing the dialog leaves FilePath as it was. On Save As for a file that
-                // already has a path, the text is still written to the old path.
+                // Dismissing the dialog writes nothing, and FilePath and IsDirty stay as they were.
                 if (dlg.ShowDialog().GetValueOrDefault())
                     fileToSave.FilePath = dlg.FileName;
+                else
+                    return;
             }
 
             // With no path after the dialog, nothing is written and IsDirty stays set.
@@ -451,7 +455,7 @@ namespace _2DTDMScheduler.TabViewModel
                         }
 
                         //If selected file is .init2D file, execute SoCinit data syntax check module
-                        else if (Path.GetExtension(document) == ".init2D")
+                        else if (string.Equals(Path.GetExtension(document), ".init2D", StringComparison.OrdinalIgnoreCase))
                         {
                             checkMessage = obj.checkInit2DSyntax(fileView);
                         }
@@ -475,7 +479,7 @@ namespace _2DTDMScheduler.TabViewModel
                         }
 
                         //If selected file is .ptotal file, execute total Power data syntax check module
-                        else if (Path.GetExtension(document) == ".ptotal2D")
+                        else if (string.Equals(Path.GetExtension(document), ".ptotal2D", StringComparison.OrdinalIgnoreCase))
                         {
                             checkMessage = obj.checkPtotalSyntaxSimple(fileView);
                         }
@@ -493,7 +497,7 @@ namespace _2DTDMScheduler.TabViewModel
                         }
 
                         //If selected file is .ttotal file, execute total thermal data syntax check module
-                        else if (Path.GetExtension(document) == ".ttotal2D")
+                        else if (string.Equals(Path.GetExtension(document), ".ttotal2D", StringComparison.OrdinalIgnoreCase))
                         {
                             checkMessage = obj.checkTtotalSyntaxSimple(fileView);
                         }

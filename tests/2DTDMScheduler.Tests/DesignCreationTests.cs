@@ -107,12 +107,12 @@ namespace _2DTDMScheduler.Tests
             Assert.Equal(new[] { 5, 7 }, windows.Select(r => r.Arguments.Split('-').Length));
             Assert.DoesNotContain("model_type grid", windows[1].Arguments);
 
-            var grid = new hotspotConf2D(@"C:\d\chip\chip.soc", @"C:\hs", new[] { "WSL", "true", "false", "318.15", "true" });
+            var grid = new hotspotConf2D(@"C:\d\my chip\chip.soc", @"C:\hs", new[] { "WSL", "true", "false", "318.15", "true" });
             List<ProcessStartInfo> wsl = grid.InstantTemperatureWSL();
             Assert.Equal("wsl /mnt/c/hs/hotspot.exe", wsl[0].FileName);
             Assert.Equal(new[] { 7, 9 }, wsl.Select(r => r.Arguments.Split('-').Length));
             Assert.Contains("model_type grid", wsl[0].Arguments);
-            Assert.Contains("-p /mnt/c/d/chip/chip.ptrace", wsl[1].Arguments);
+            Assert.Contains("-p \"/mnt/c/d/my chip/chip.ptrace\"", wsl[1].Arguments);
         }
 
         [Fact]
