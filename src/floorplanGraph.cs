@@ -151,8 +151,10 @@ namespace _2DTDMScheduler
                         result = false;
                         MessageBox.Show(check[1], "Syntax Error");
                     }
-                } catch (IOException)
+                } catch (IOException ex)
                 {
+                    result = false;
+                    MessageBox.Show(ex.Message, "Syntax Error");
                 }
 
             }
@@ -245,15 +247,12 @@ namespace _2DTDMScheduler
             if (SoCfileinput.Length > 0)
                 SoCinfo = getislandspercore(SoCfileinput);
 
-            // After sorting by x, the last element is the core with the largest x origin, and its
-            // right edge gives the chart width. The list must not be empty, because Count - 1
-            // would be -1.
+            // The rightmost core edge gives the chart width. For example, x = 900 and width = 100
+            // in the file unit with sidefactor 1 give maxw = 1000 and an axis of 1100 after the
+            // 10% margin. The list must not be empty.
             benchsolution.Sort((p1, p2) =>
             p1.p.x.CompareTo(p2.p.x));
-            // This uses the right edge of that one core only. For example, x = 900 and width = 100
-            // in the file unit with sidefactor 1 give maxw = 1000 and an axis of 1100 after the
-            // 10% margin.
-            maxw = (benchsolution[benchsolution.Count - 1].p.x + benchsolution[benchsolution.Count - 1].width) * sidefactor;
+            maxw = benchsolution.Max(c => c.p.x + c.width) * sidefactor;
             WIDTH = maxw + 0.1 * maxw;
 
             // The second sort leaves benchsolution ordered by y for every later caller, because
@@ -261,7 +260,7 @@ namespace _2DTDMScheduler
             benchsolution.Sort((p1, p2) =>
             p1.p.y.CompareTo(p2.p.y)); //ordering by y (earliest is the firts on the arr)
 
-            maxh = (benchsolution[benchsolution.Count - 1].p.y + benchsolution[benchsolution.Count - 1].height) * sidefactor;
+            maxh = benchsolution.Max(c => c.p.y + c.height) * sidefactor;
             HEIGHT = maxh + 0.1 * maxh;
 
             //Adding Corebox areainfo
@@ -272,10 +271,10 @@ namespace _2DTDMScheduler
                                                                + string.Format("{0:0.00}", maxh) + ")");
 
             //Adding Full area areainfo
-            double Thermalcorearea = (benchsolution[benchsolution.Count - 1].p.x + benchsolution[benchsolution.Count - 1].width) * (benchsolution[benchsolution.Count - 1].p.y + benchsolution[benchsolution.Count - 1].height) * areafactor;
-            // The area is the product of the right edge of the last core after the y sort and the
-            // top edge of that same core, times areafactor. With 1000 × 800 and a factor of 1, it
-            // reads "Area = 800000.00um^2".
+            double Thermalcorearea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
+            // The area is the chip width times its height (the rightmost and the topmost core
+            // edges), times areafactor. With 1000 × 800 and a factor of 1, it reads
+            // "Area = 800000.00um^2".
             areainfo.Add("Area = " + string.Format("{0:0.00}", Thermalcorearea) + mu.unitsByAbrev[baseunits[6]].abbrev);
 			
 
@@ -350,7 +349,7 @@ namespace _2DTDMScheduler
                     MaximumX = (d.core.p.x + d.core.width) * sidefactor,
                     Fill = OxyColors.Transparent,
                     Text = d.core.core,
-                    TextColor = sycheckgraphs.IdealTextColor(floorplanIslands.GetColor((int)Math.Round(100.0 / (dataPerDetector.Count - 1)) * d.DetectorId)),
+                    TextColor = sycheckgraphs.IdealTextColor(floorplanIslands.GetColor((int)Math.Round(100.0 / Math.Max(1, dataPerDetector.Count - 1)) * d.DetectorId)),
                     FontSize = 10,
                     Stroke = OxyColors.AntiqueWhite,
                     StrokeThickness = 1,
@@ -418,13 +417,13 @@ namespace _2DTDMScheduler
 
                 benchsolution.Sort((p1, p2) =>
                 p1.p.x.CompareTo(p2.p.x));
-                maxw = (benchsolution[benchsolution.Count - 1].p.x + benchsolution[benchsolution.Count - 1].width) * sidefactor;
+                maxw = benchsolution.Max(c => c.p.x + c.width) * sidefactor;
                 WIDTH = maxw + 0.1 * maxw;
 
                 benchsolution.Sort((p1, p2) =>
                 p1.p.y.CompareTo(p2.p.y)); //ordering by y (earliest is the firts on the arr)
 
-                maxh = (benchsolution[benchsolution.Count - 1].p.y + benchsolution[benchsolution.Count - 1].height) * sidefactor;
+                maxh = benchsolution.Max(c => c.p.y + c.height) * sidefactor;
                 HEIGHT = maxh + 0.1 * maxh;
 
                 //Adding Corebox areainfo
@@ -435,7 +434,7 @@ namespace _2DTDMScheduler
                                                                    + string.Format("{0:0.00}", maxh) + ")");
 
                 //Adding Full area areainfo
-                double Thermalcorearea = (benchsolution[benchsolution.Count - 1].p.x + benchsolution[benchsolution.Count - 1].width) * (benchsolution[benchsolution.Count - 1].p.y + benchsolution[benchsolution.Count - 1].height) * areafactor;
+                double Thermalcorearea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
                 // mu2 (µm × µm) is computed but not used in the label, which takes baseunits[6]
                 // instead.
                 MetricUnit mu2 = mu.mult(mu.unitsByAbrev[baseunits[1]], mu.unitsByAbrev[baseunits[1]]);
@@ -541,13 +540,13 @@ namespace _2DTDMScheduler
 
                 benchsolution.Sort((p1, p2) =>
                 p1.p.x.CompareTo(p2.p.x));
-                maxw = (benchsolution[benchsolution.Count - 1].p.x + benchsolution[benchsolution.Count - 1].width) * sidefactor;
+                maxw = benchsolution.Max(c => c.p.x + c.width) * sidefactor;
                 WIDTH = maxw + 0.1 * maxw;
 
                 benchsolution.Sort((p1, p2) =>
                 p1.p.y.CompareTo(p2.p.y)); //ordering by y (earliest is the firts on the arr)
 
-                maxh = (benchsolution[benchsolution.Count - 1].p.y + benchsolution[benchsolution.Count - 1].height) * sidefactor;
+                maxh = benchsolution.Max(c => c.p.y + c.height) * sidefactor;
                 HEIGHT = maxh + 0.1 * maxh;
 
                 //Adding Corebox areainfo
@@ -558,7 +557,7 @@ namespace _2DTDMScheduler
                                                                    + string.Format("{0:0.00}", maxh) + ")");
 
                 //Adding Full area areainfo
-                double Thermalcorearea = (benchsolution[benchsolution.Count - 1].p.x + benchsolution[benchsolution.Count - 1].width) * (benchsolution[benchsolution.Count - 1].p.y + benchsolution[benchsolution.Count - 1].height) * areafactor;
+                double Thermalcorearea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
                 MetricUnit mu2 = mu.mult(mu.unitsByAbrev[baseunits[1]], mu.unitsByAbrev[baseunits[1]]);
                 areainfo.Add("Area = " + string.Format("{0:0.00}", Thermalcorearea) + mu.unitsByAbrev[baseunits[6]].abbrev);
 
@@ -675,13 +674,13 @@ namespace _2DTDMScheduler
 
                 benchsolution.Sort((p1, p2) =>
                 p1.p.x.CompareTo(p2.p.x));
-                maxw = (benchsolution[benchsolution.Count - 1].p.x + benchsolution[benchsolution.Count - 1].width) * sidefactor;
+                maxw = benchsolution.Max(c => c.p.x + c.width) * sidefactor;
                 WIDTH = maxw + 0.1 * maxw;
 
                 benchsolution.Sort((p1, p2) =>
                 p1.p.y.CompareTo(p2.p.y)); //ordering by y (earliest is the firts on the arr)
 
-                maxh = (benchsolution[benchsolution.Count - 1].p.y + benchsolution[benchsolution.Count - 1].height) * sidefactor;
+                maxh = benchsolution.Max(c => c.p.y + c.height) * sidefactor;
                 HEIGHT = maxh + 0.1 * maxh;
 
                 //Adding Corebox areainfo
@@ -692,7 +691,7 @@ namespace _2DTDMScheduler
                                                                    + string.Format("{0:0.00}", maxh) + ")");
 
                 //Adding Full area areainfo
-                double Thermalcorearea = (benchsolution[benchsolution.Count - 1].p.x + benchsolution[benchsolution.Count - 1].width) * (benchsolution[benchsolution.Count - 1].p.y + benchsolution[benchsolution.Count - 1].height) * areafactor;
+                double Thermalcorearea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
                 MetricUnit mu2 = mu.mult(mu.unitsByAbrev[baseunits[1]], mu.unitsByAbrev[baseunits[1]]);
                 areainfo.Add("Area = " + string.Format("{0:0.00}", Thermalcorearea) + mu.unitsByAbrev[baseunits[6]].abbrev);
 
@@ -874,8 +873,10 @@ namespace _2DTDMScheduler
                     }
                     else includePower = true;
                 }
-                catch (IOException)
+                catch (IOException ex)
                 {
+                    includePower = false;
+                    MessageBox.Show(ex.Message, " Syntax Error");
                 }
             }
             else
@@ -924,8 +925,10 @@ namespace _2DTDMScheduler
                     }
                     else includeThermal = true;
                 }
-                catch (IOException)
+                catch (IOException ex)
                 {
+                    includeThermal = false;
+                    MessageBox.Show(ex.Message, " Syntax Error");
                 }
             }
             else
@@ -958,7 +961,7 @@ namespace _2DTDMScheduler
             else if (File.Exists(SoCName))
             {
                 OpenFileDialog dlg = new OpenFileDialog();
-                dlg.Filter = "SoC Thermal Profile|*.fsteady|*.grid.fsteady";
+                dlg.Filter = "SoC Thermal Profile|*.fsteady;*.grid.fsteady";
                 dlg.Title = "Insert the steady thermal profile of the schedule of DUT " + Path.GetFileNameWithoutExtension(SoCName);
 
                 Boolean? result = dlg.ShowDialog();
@@ -991,8 +994,10 @@ namespace _2DTDMScheduler
                     }
                     else includeSteadyThermal = true;
                 }
-                catch (IOException)
+                catch (IOException ex)
                 {
+                    includeSteadyThermal = false;
+                    MessageBox.Show(ex.Message, " Syntax Error");
                 }
             }
             else
@@ -1154,13 +1159,12 @@ namespace _2DTDMScheduler
         } //InitCoreTemperature
 
         /// <summary>
-        /// Maps a temperature to a palette index in 0..L. The floor is taken of L / (tmax - tmin)
-        /// only, and the result is then multiplied. For example, with tmin 20, tmax 70 and value
-        /// 45, floor(100 / 50) = 2 and 2 × 25 = 50. When tmax equals tmin, the divisor is zero.
+        /// Maps a temperature to a palette index in 0..L. For example, with tmin 20, tmax 70 and
+        /// value 45, floor(100 × 25 / 50) = 50. When tmax equals tmin, the index is 0.
         /// </summary>
         private int getcolorindex(float tmin, float tmax, float value) {
             int L = 100; // maximum level in the color list
-            int idx = (int)(Math.Floor((double)L / (tmax - tmin)) * (value - tmin));
+            int idx = tmax > tmin ? (int)Math.Floor(L * (value - tmin) / (double)(tmax - tmin)) : 0;
             return idx;
         }
 

@@ -271,6 +271,8 @@ namespace _2DTDMScheduler
                     }
                     catch (System.IO.IOException e)
                     {
+                        pm.Clear();
+                        MessageBox.Show(e.Message, " Error");
                     }
                 }
                 else MessageBox.Show(errMessage[1], " Error");
@@ -314,6 +316,8 @@ namespace _2DTDMScheduler
                     }
                     catch (System.IO.IOException e)
                     {
+                        pm.Clear();
+                        MessageBox.Show(e.Message, " Error");
                     }
                 }
                 else MessageBox.Show(errMessage[1], " Error");
@@ -351,6 +355,8 @@ namespace _2DTDMScheduler
                 }
                 catch (System.IO.IOException e)
                 {
+                    pm.Clear();
+                    MessageBox.Show(e.Message, " Error");
                 }
             }
 
@@ -436,7 +442,7 @@ namespace _2DTDMScheduler
             string presentTitle = "";
             OxyColor presentColor = new OxyColor();
 
-            if (pmcore.coreId == "TP") { presentTitle = graphtitles[graphtitles.Length - 1]; presentColor = OxyColor.FromAColor(200,OxyPalettes.Jet(NumGraphs * 10 + 1).Colors[graphtitles.Length * 10]); }
+            if (pmcore.coreId == "TP") { presentTitle = graphtitles[graphtitles.Length - 1]; presentColor = OxyColor.FromAColor(200,OxyPalettes.Jet(NumGraphs * 10 + 1).Colors[(graphtitles.Length - 1) * 10]); }
             else
             {
                 if (pmcore.coreId.Contains(","))
@@ -448,15 +454,15 @@ namespace _2DTDMScheduler
                     // The second part is cut at ")" and its first character dropped before being
                     // read as a 1-based processor number.
                     int proc = int.Parse(procs[1].Split(')')[0].Remove(0, 1)) - 1;
-                    presentTitle = graphtitles[(island * proc) + proc];
-                    presentColor = OxyColor.FromAColor(200,OxyPalettes.Jet(NumGraphs * 10 + 1).Colors[((island * proc) + proc) * 10]);
+                    // The sets are in island order, each island with one set per processor.
+                    int procsPerIsland = pm.Count(p => p.coreId.Split(',')[0] == procs[0]);
+                    presentTitle = graphtitles[(island * procsPerIsland) + proc];
+                    presentColor = OxyColor.FromAColor(200,OxyPalettes.Jet(NumGraphs * 10 + 1).Colors[((island * procsPerIsland) + proc) * 10]);
                 }
                 else
                 {
                     presentTitle = graphtitles[int.Parse(pmcore.coreId.Remove(0, 1)) - 1];
-                    // The color index uses the number without subtracting 1, so it sits one
-                    // palette step after the title index.
-                    presentColor = OxyColor.FromAColor(200,OxyPalettes.Jet(NumGraphs * 10 + 1).Colors[int.Parse(pmcore.coreId.Remove(0, 1)) * 10]);
+                    presentColor = OxyColor.FromAColor(200,OxyPalettes.Jet(NumGraphs * 10 + 1).Colors[(int.Parse(pmcore.coreId.Remove(0, 1)) - 1) * 10]);
                 }
             }
             var newLine = new LineSeries

@@ -159,7 +159,7 @@ namespace _2DTDMScheduler
                     MaximumY = d.test.p.y * timefactor,
                     Text = d.test.core + "," + d.test.voltage + "\n" + string.Format("{0:0.00}", d.test.width * frequencyfactor) + BaseUnits[3],
                     Fill = OxyColors.Transparent,
-                    TextColor = sycheckgraphs.IdealTextColor(ScheduleIslands.GetColor((int)Math.Round(100.0 / (dataPerDetector.Count - 1)) * (d.DetectorId - 1))),
+                    TextColor = sycheckgraphs.IdealTextColor(ScheduleIslands.GetColor((int)Math.Round(100.0 / Math.Max(1, dataPerDetector.Count - 1)) * (d.DetectorId - 1))),
                     FontSize = 10,
                     Stroke = OxyColors.AntiqueWhite,
                     StrokeThickness = 1,
@@ -180,7 +180,7 @@ namespace _2DTDMScheduler
                         arrow.EndPoint = Axis.InverseTransform(e.Position, this.model.Axes[0], model.Axes[1]);
                         // The arrow's start sits just below its end, so it shows as a short marker
                         // at the clicked time.
-                        arrow.StartPoint = new DataPoint(arrow.EndPoint.X, arrow.StartPoint.Y - 0.001 * actual_y_range * timefactor);
+                        arrow.StartPoint = new DataPoint(arrow.EndPoint.X, arrow.EndPoint.Y - 0.001 * actual_y_range * timefactor);
                         this.scheduleModel.Annotations.Add(arrow);
                         // The time passed in is the clicked y in display units, the same units as
                         // the time axis.
@@ -226,6 +226,7 @@ namespace _2DTDMScheduler
         {
             this.SoCName = "";
             this.SoCPowerName = "";
+            this.SoCThermalName = "";
             this.scheduleModel.Series.Clear();
             this.scheduleModel.Annotations.Clear();
             this.scheduleModel.Axes.Clear();
@@ -359,7 +360,8 @@ namespace _2DTDMScheduler
                     }
                 } catch (IOException e)
                 {
-                    Console.WriteLine(e.Message);
+                    result = false;
+                    System.Windows.MessageBox.Show(e.Message, " Error");
                 }
             }
             if (result == false)
@@ -606,11 +608,10 @@ namespace _2DTDMScheduler
                     // samples.
                     if (timescale.period != 0) wholeno = (int)Math.Truncate(y / timescale.period);
                     else { Console.WriteLine("Please fix your timescale file"); }
-                    // The fraction is taken from y itself, not from y / period, so it matches the
-                    // position between samples only when the period is 1. Example: y = 2.25 with
-                    // period 1 gives wholeno 2 and fracpart 0.25, so the value is 0.75*p[2] +
-                    // 0.25*p[3].
-                    double fracpart = y - Math.Truncate(y);
+                    // The fraction is the position between samples wholeno and wholeno + 1.
+                    // Example: y = 22.5 with period 10 gives wholeno 2 and fracpart 0.25, so the
+                    // value is 0.75*p[2] + 0.25*p[3].
+                    double fracpart = timescale.period != 0 ? y / timescale.period - wholeno : y - Math.Truncate(y);
                     if ((totalpower.Count != 0) && (totaltemperature.Count == 0))
                     {
                         string title = "(Time, "; string values = "(" + string.Format("{0:0.###}", time) + BaseUnits[4] + ", "; string total_title = "(Time, Total Power) = "; string t_values;

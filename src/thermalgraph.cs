@@ -115,33 +115,33 @@ namespace _2DTDMScheduler
             string graphtitle = "";
             string graphcoreId = "";
             int colornumber = 0;
-            // A SoC set takes colour slot graphtitles.Length. With 4 titles and NumGraphs 4, the
-            // palette has 41 colours and slot 4 maps to colour 40, the last one.
+            // A SoC set, the last one loaded, takes the last colour slot, graphtitles.Length - 1.
             if (tmcore.coreId.StartsWith("SoC"))
             {
                 graphtitle = graphtitles.ToList().Find(x => x.StartsWith("SoC"));
-                colornumber = (graphtitles.Length);
+                colornumber = (graphtitles.Length - 1);
                 graphcoreId = tmcore.coreId;
             }
             else
             {
                 // An id with a comma is split into two numbers. Three characters are dropped
                 // before the first number, and one character before the second, which is cut at
-                // ')'. Both are made 0-based.
+                // ')'. Both are made 0-based. The sets are in row order, a set per column.
                 if (tmcore.coreId.Contains(','))
                 {
                     string[] doscores = tmcore.coreId.Split(',');
                     int row = (int.Parse(doscores[0].Remove(0, 3))) - 1;
                     int col = (int.Parse(doscores[1].Split(')')[0].Remove(0, 1))) - 1;
-                    graphtitle = graphtitles[row * col + col];
-                    colornumber = (row * col + col);
+                    int cols = tm.Count(t => t.coreId.Split(',')[0] == doscores[0]);
+                    graphtitle = graphtitles[row * cols + col];
+                    colornumber = (row * cols + col);
                 }
                 else
                 {
-                    // A plain id such as "C3" drops its first character. It uses title index 2 but
-                    // colour slot 3, which maps to palette colour 30.
+                    // A plain id such as "C3" drops its first character: title index and colour
+                    // slot 2, palette colour 20, as in the loaded chart.
                     graphtitle = graphtitles[int.Parse(tmcore.coreId.Remove(0, 1)) - 1];
-                    colornumber = (int.Parse(tmcore.coreId.Remove(0, 1)));
+                    colornumber = (int.Parse(tmcore.coreId.Remove(0, 1))) - 1;
                 }
                 graphcoreId = tmcore.coreId;                
             }
@@ -351,8 +351,11 @@ namespace _2DTDMScheduler
                             }
                         }
                     }
-                    catch (System.IO.IOException)
-                    { }
+                    catch (System.IO.IOException e)
+                    {
+                        tm.Clear();
+                        System.Windows.MessageBox.Show(e.Message, " Error");
+                    }
                 }
                 else System.Windows.MessageBox.Show(StrOut[1], " Error");
             }
@@ -393,8 +396,11 @@ namespace _2DTDMScheduler
                             }
                         }
                     }
-                    catch (System.IO.IOException)
-                    { }
+                    catch (System.IO.IOException e)
+                    {
+                        tm.Clear();
+                        System.Windows.MessageBox.Show(e.Message, " Error");
+                    }
                 }
                 else System.Windows.MessageBox.Show(StrOut[1], " Error");
             }
@@ -431,8 +437,11 @@ namespace _2DTDMScheduler
                             }
                         }
                     }
-                    catch (System.IO.IOException)
-                    { }
+                    catch (System.IO.IOException e)
+                    {
+                        tm.Clear();
+                        System.Windows.MessageBox.Show(e.Message, " Error");
+                    }
             }
         }
         #endregion

@@ -38,6 +38,18 @@ namespace _2DTDMScheduler.Tests
                 graph.FromItems();
                 Assert.Equal(2, graph.scheduleModel.Series.Count);
                 Assert.Equal(66, graph.scheduleModel.Axes[1].Maximum, 6);
+
+                // A click between samples reads the island powers at that point of the 10 us samples.
+                graph.totalpower.Add(new List<double> { 100, 200, 300 });
+                graph.totalpower.Add(new List<double> { 50, 50, 50 });
+                SetPrivate(graph, "timescale", new TimeScale(10, "us"));
+                string readout = (string)typeof(scheduleGraph).GetMethod("Calculate2DSchedulePowerTemperature", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(graph, new object[] { 12.5 });
+                Assert.Contains("(12.5us, (225.00uW, 50.00uW))", readout);
+
+                // A cleared chart forgets the design's thermal profile with its schedule.
+                graph.SoCThermalName = files.Write("chip.ttotal2D", "45 45 45\n");
+                graph.ClearModel();
+                Assert.Equal("", graph.SoCThermalName);
             }
         }
 
@@ -71,10 +83,21 @@ namespace _2DTDMScheduler.Tests
                 Assert.Equal(new[] { "C1", "C2" }, cores.Select(p => p.coreId));
                 Assert.Equal(new[] { 0.4, 0.6 }, cores[1].powerSerie.Select(p => p.y));
 
-                var columns = new List<pMeasurementSet>();
-                Assert.Equal("OK", checker.checkCPtraceSyntaxSimple(files.Write("cpu.cptrace", DesignFiles.CpuTrace), columns)[0]);
+                var columns = graph.pm;
+                columns.Clear();
+                string cptrace = files.Write("cpu.cptrace", DesignFiles.CpuTrace);
+                Assert.Equal("OK", checker.checkCPtraceSyntaxSimple(cptrace, columns)[0]);
                 Assert.Equal(new[] { "(F 1,V1)", "(F 1,V2)", "(F 2,V1)", "(F 2,V2)" }, columns.Select(p => p.coreId));
                 Assert.Equal(new[] { 10.0, 20, 30 }, columns[0].powerSerie.Select(p => p.x));
+
+                // A curve unchecked and checked again keeps the title and colour it had in the chart.
+                SetPrivate(graph, "graphtitles", columns.Select(p => p.coreId + " Power Graph").ToArray());
+                graph.SoC2DLoadpmGraphs(cptrace);
+                var charted = (LineSeries)graph.powerModel.Series[2];
+                graph.RemoveCorePowerCurve(columns[2]);
+                graph.AddCorePowerCurve(columns[2]);
+                var readded = (LineSeries)graph.powerModel.Series[3];
+                Assert.Equal(new object[] { "(F 2,V1) Power Graph", charted.Color }, new object[] { readded.Title, readded.Color });
             }
         }
 
@@ -98,6 +121,18 @@ namespace _2DTDMScheduler.Tests
                 Assert.Equal(new[] { 45.0, 60.25 }, columns[2]);
 
                 // HotSpot's transient trace: block names, then one row of degrees Celsius per period.
+                // A core curve unchecked and checked again keeps the title and colour it had in the chart.
+                graph.tm.Clear();
+                string cttrace = files.Write("cpu.cttrace", DesignFiles.CpuTrace);
+                Assert.Equal("OK", checker.checkCTtraceSyntaxSimple(cttrace, graph.tm)[0]);
+                SetPrivate(graph, "graphtitles", graph.tm.Select(t => t.coreId + " Thermal Graph").ToArray());
+                graph.SoC2DLoadtmGraphs(cttrace);
+                var charted = (LineSeries)graph.thermalModel.Series[2];
+                graph.RemoveCorethermalCurve(graph.tm[2]);
+                graph.AddCorethermalCurve(graph.tm[2]);
+                var readded = (LineSeries)graph.thermalModel.Series[3];
+                Assert.Equal(new object[] { "(F 2,V1) Thermal Graph", charted.Color }, new object[] { readded.Title, readded.Color });
+
                 var cores = new List<tMeasurementSet>();
                 string ttrace = files.Write("chip.ttrace", "C1\tC2\n45.50\t47.00\n46.25\t49.75\n");
                 Assert.Equal("OK", checker.checkTimeScale(ttrace)[0]);
