@@ -11,14 +11,14 @@ namespace Emailing
     /// E-mail notices that a schedule, a floorplan or a HotSpot run has ended. The SMTP server and
     /// the delivery method come from App.config (system.net/mailSettings).
     /// </summary>
-    public class EmaislNotifications
+    public class EmailNotifications
     {
         private readonly string title;
         private readonly string signature;
 
         /// <param name="title">Heading of every notice.</param>
         /// <param name="signature">Text closing every notice; empty for none.</param>
-        public EmaislNotifications(string title, string signature)
+        public EmailNotifications(string title, string signature)
         {
             this.title = title;
             this.signature = signature;

@@ -82,7 +82,7 @@ namespace _2DTDMScheduler
 
         private string useremail = "";
 
-        private Emailing.EmaislNotifications emailing = new EmaislNotifications("TDM Scheduler Notification", "");
+        private Emailing.EmailNotifications emailing = new EmailNotifications("TDM Scheduler Notification", "");
         private string scheduleSOC = "";
         private bool schedulerFLAG = false;
 
@@ -1360,7 +1360,7 @@ namespace _2DTDMScheduler
                 string[] results = new string[] { "", "" };
                 // Checks frequencies against soc2d, which holds the last created design rather
                 // than the one just selected.
-                sycheck.checkFrequencyCombatibility(soc2d);
+                sycheck.checkFrequencyCompatibility(soc2d);
                 results = sycheck.SCResults.FREQCOMPMESSAGES;
                 if (results[0] == "OK")
                 {
@@ -1934,7 +1934,7 @@ namespace _2DTDMScheduler
                 if (listViewItem.Name == "floorplanGraph")
                 {
                     currentFG = "floorplanGraph";
-                    showFloorpalnGraph("");
+                    showFloorplanGraph("");
                     if (listViewItem.IsSelected)
                         listView.SelectedItems.Clear();
                 }
@@ -1966,7 +1966,7 @@ namespace _2DTDMScheduler
         /// The plain floorplan has no playback. The control row is collapsed to zero height and the
         /// bar maximum is set to 0.
         /// </summary>
-        private void showFloorpalnGraph(string flpFile)
+        private void showFloorplanGraph(string flpFile)
         {
             bool checksread;
 
@@ -2717,7 +2717,7 @@ namespace _2DTDMScheduler
 
             }
             //currentFG switch
-            if (currentFG == "floorplanGraph") showFloorpalnGraph(mainViewModel.FloorplanGraph.SoCName);
+            if (currentFG == "floorplanGraph") showFloorplanGraph(mainViewModel.FloorplanGraph.SoCName);
             if (currentFG == "floorplanPowerSession") showFloorplanPowerSession(mainViewModel.FloorplanGraph.SoCName);
             if (currentFG == "floorplanThermalSession") showFloorplanThermalSession(mainViewModel.FloorplanGraph.SoCName);
             if (currentFG == "floorplanSteadyThermalSession") showFloorplanSteadyThermalSession(mainViewModel.FloorplanGraph.SoCName);

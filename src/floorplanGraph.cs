@@ -302,7 +302,7 @@ namespace _2DTDMScheduler
             var floorplanIslands = new LinearColorAxis
             {
                 Position = AxisPosition.Right,
-                Palette = sycheckgraphs.MyOxyPallete(), //just a series of colors for each core
+                Palette = sycheckgraphs.MyOxyPalette(), //just a series of colors for each core
                 MinimumMajorStep = 1,
                 Title = "Voltage Island",
             };
@@ -455,7 +455,7 @@ namespace _2DTDMScheduler
                 {
 
                     Position = AxisPosition.Right,
-                    Palette = sycheckgraphs.MyOxyPallete(),
+                    Palette = sycheckgraphs.MyOxyPalette(),
                     MinimumMajorStep = 0.000001,
                     Title = "Core Power Consumption in " + baseunits[5],
                     Minimum = minval * powerfactor,
@@ -576,7 +576,7 @@ namespace _2DTDMScheduler
                 {
 
                     Position = AxisPosition.Right,
-                    Palette = sycheckgraphs.MyOxyPallete(),
+                    Palette = sycheckgraphs.MyOxyPalette(),
                     MinimumMajorStep = 0.000001,
                     Title = "Core Temperature in Celsius",
                     Minimum = minval,
@@ -735,7 +735,7 @@ namespace _2DTDMScheduler
                 var floorplanTemps = new LinearColorAxis
                 {
                     Position = AxisPosition.Right,
-                    Palette = sycheckgraphs.MyOxyPallete(), //just a series of colors for each core
+                    Palette = sycheckgraphs.MyOxyPalette(), //just a series of colors for each core
                     MinimumMajorStep = 0.000001,
                     Title = "SoC Temperature in Celsius",
                     Minimum = tmin,

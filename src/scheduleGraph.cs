@@ -120,8 +120,8 @@ namespace _2DTDMScheduler
             this.scheduleModel.Axes[1].Title = "Time (" + BaseUnits[4] + ")";
 
             ArrowAnnotation arrow = null;
-            //Set the color pallete for the graph
-            LinearColorAxis ScheduleIslands = new LinearColorAxis { Position = AxisPosition.Right, MinimumMajorStep = 1.0d, Palette = sycheckgraphs.MyOxyPallete(), Title = "Voltage Island" };
+            //Set the color palette for the graph
+            LinearColorAxis ScheduleIslands = new LinearColorAxis { Position = AxisPosition.Right, MinimumMajorStep = 1.0d, Palette = sycheckgraphs.MyOxyPalette(), Title = "Voltage Island" };
             this.scheduleModel.Axes.Add(ScheduleIslands);
 
             this.scheduleModel.Subtitle = "";

@@ -299,7 +299,7 @@ namespace TDMSLibrary2DSoC
         }
 
         /// <summary>A palette of 256 colours from blue to red, for islands and for power and temperature.</summary>
-        public OxyPalette MyOxyPallete()
+        public OxyPalette MyOxyPalette()
         {
             return OxyPalette.Interpolate(256, OxyColors.Blue, OxyColors.Cyan, OxyColors.LightGreen, OxyColors.Yellow, OxyColors.Orange, OxyColors.Red);
         }
@@ -428,7 +428,7 @@ namespace TDMSLibrary2DSoC
         /// maximum ATE frequency of the TAM checked last (MAX_ATE_F). FREQCOMPMESSAGES gets
         /// { "OK", "Proceed:..." } or { "FAIL", "Error:..." }.
         /// </summary>
-        public void checkFrequencyCombatibility(createSoC soc)
+        public void checkFrequencyCompatibility(createSoC soc)
         {
             SoCFQLevels levels = checker.CheckedFQ;
             ATEF ate = checker.CheckedATEF;

@@ -20,7 +20,7 @@ namespace _2DTDMScheduler.TabViewModel
     class Workspace : ViewModelBase
     {
         private ObservableCollection<FileViewModel> _files = new ObservableCollection<FileViewModel>();
-        ReadOnlyObservableCollection<FileViewModel> _readonyFiles = null;
+        ReadOnlyObservableCollection<FileViewModel> _readOnlyFiles = null;
         private ToolViewModel[] _tools = null;
         private FileStatsViewModel _fileStats = null;
         private RelayCommand _openCommand = null;
@@ -64,10 +64,10 @@ namespace _2DTDMScheduler.TabViewModel
             {
                 // The wrapper is created once over _files, so it sees every later Open, New and
                 // Close. Outside code cannot add or remove entries through it.
-                if (_readonyFiles == null)
-                    _readonyFiles = new ReadOnlyObservableCollection<FileViewModel>(_files);
+                if (_readOnlyFiles == null)
+                    _readOnlyFiles = new ReadOnlyObservableCollection<FileViewModel>(_files);
 
-                return _readonyFiles;
+                return _readOnlyFiles;
             }
         }
 

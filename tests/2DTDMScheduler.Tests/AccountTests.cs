@@ -26,7 +26,7 @@ namespace _2DTDMScheduler.Tests
             Directory.CreateDirectory(pickup);
             // The arguments MainWindow passes when a schedule is ready.
             string[] values = { "/Resources/tdms.png", "TDM Scheduler", "ada", "TDM Scheduler", "chip", "/designs/chip" };
-            new EmaislNotifications("TDM Scheduler Notification", "").SendNotificationEmail("", "scheduler.notify@mail.example", "TDM Scheduler", "ada@example.org", "", "chip schedule ready", values);
+            new EmailNotifications("TDM Scheduler Notification", "").SendNotificationEmail("", "scheduler.notify@mail.example", "TDM Scheduler", "ada@example.org", "", "chip schedule ready", values);
 
             string mail = File.ReadAllText(Directory.GetFiles(pickup).Single());
             Assert.Contains("To: ada@example.org", mail);

@@ -153,7 +153,7 @@ namespace _2DTDMScheduler.Tests
                 var sycheck = new SyntaxChecker();
                 sycheck.checkSoCSyntax(files.Write("chip.soc", DesignFiles.SoC));
                 sycheck.checkTAMSyntax(files.Write("chip.tam", DesignFiles.TAM.Replace("MAX_ATE_F:200", "MAX_ATE_F:" + ateFrequency)), "chip.soc");
-                sycheck.checkFrequencyCombatibility(new createSoC());
+                sycheck.checkFrequencyCompatibility(new createSoC());
                 Assert.Equal(status, sycheck.SCResults.FREQCOMPMESSAGES[0]);
             }
         }
