@@ -76,9 +76,9 @@ namespace _2DTDMScheduler
                         if (found_main) Close();
                         else
                         {
-                            MainWindow TOOL = new MainWindow();
-                            TOOL.USEREMAIL = UserTextBox.Text;
-                            TOOL.Show();
+                            MainWindow mainWindow = new MainWindow();
+                            mainWindow.USEREMAIL = UserTextBox.Text;
+                            mainWindow.Show();
                             Close();
                         }
                     }

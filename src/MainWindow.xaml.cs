@@ -629,7 +629,7 @@ namespace _2DTDMScheduler
         /// </summary>
         private void ListViewMenu_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            string[] pappers = new string[] { "Methodology of TDM Scheduler for 2D SoC Testing", "Methodology of TDM Scheduler for Multi-Site SoC Testing", "Methodology of TDM Scheduler for TAM optimization", "Methodology of TDM Scheduler for 3D SoC Testing", "Created by" };
+            string[] paperTitles = new string[] { "Methodology of TDM Scheduler for 2D SoC Testing", "Methodology of TDM Scheduler for Multi-Site SoC Testing", "Methodology of TDM Scheduler for TAM optimization", "Methodology of TDM Scheduler for 3D SoC Testing", "Created by" };
             string[] paperscontent = new string[] { "F.Pelvetia, X.Welvira, K.Zenderix, A.Novak, R.Lorbetra, Time - Division Multiplexing for Testing DVFS-based SoCs, IEEE Transactions on Computer - Aided Design of Integrated Circuits and Systems, vol 34(2015), p668 - 681.",
                                                     "F. Pelvetia, X. Welvira, K. Zenderix, R. Lorbetra, A. Novak, Multi-Site Test Optimization for Multi-Vdd SoCs Using Space - and Time - Division Multiplexing, Proc. of Design, Automation, and Test in Europe conference.",
                                                     "F.Pelvetia, X.Welvira, P.Draleto, K.Zenderix, A Branch-&-Bound Test - Access - Mechanism Optimization Method for Multi - Vdd SoCs, IEEE Transactions on Computer - Aided Design of Integrated Circuits and Systems, vol 36(2017), p1911 - 1924.",
@@ -649,7 +649,7 @@ namespace _2DTDMScheduler
                    
                 if(listViewItem.Name == "Tool1")
                 {
-                    CitationHeader.Text = pappers[0];
+                    CitationHeader.Text = paperTitles[0];
                     CitationContent.Text = paperscontent[0];
                     CitationURI.NavigateUri = papersuris[0];
                     papers.IsOpen = true;
@@ -661,7 +661,7 @@ namespace _2DTDMScheduler
                 }
                 else if (listViewItem.Name == "Tool2")
                 {
-                    CitationHeader.Text = pappers[1];
+                    CitationHeader.Text = paperTitles[1];
                     CitationContent.Text = paperscontent[1];
                     CitationURI.NavigateUri = papersuris[1];
                     papers.IsOpen = true;
@@ -671,7 +671,7 @@ namespace _2DTDMScheduler
                 }
                 else if (listViewItem.Name == "Tool3")
                 {
-                    CitationHeader.Text = pappers[2];
+                    CitationHeader.Text = paperTitles[2];
                     CitationContent.Text = paperscontent[2];
                     CitationURI.NavigateUri = papersuris[2];
                     papers.IsOpen = true;
@@ -682,7 +682,7 @@ namespace _2DTDMScheduler
                 }
                 else if (listViewItem.Name == "Tool4")
                 {
-                    CitationHeader.Text = pappers[3];
+                    CitationHeader.Text = paperTitles[3];
                     CitationContent.Text = paperscontent[3];
                     CitationURI.NavigateUri = papersuris[3];
                     papers.IsOpen = true;
@@ -692,7 +692,7 @@ namespace _2DTDMScheduler
                 }
                 else if (listViewItem.Name == "about")
                 {
-                    CitationHeader.Text =  pappers[4];
+                    CitationHeader.Text =  paperTitles[4];
                     CitationContent.Text = paperscontent[4];
                     CitationURI.NavigateUri = papersuris[4];
                     papers.IsOpen = true;
@@ -896,7 +896,7 @@ namespace _2DTDMScheduler
                 string SOCfilename = "";
                 bool createFlag = false;
                 //Create User Selected SoC name and Directory
-                string[] sysegmensymmetry2d = new string[2]; 
+                string[] initMessages = new string[2]; 
                 SaveFileDialog saveFileDialog = new SaveFileDialog();
                 saveFileDialog.Filter = "SoC Configuration File|*.soc";
                 saveFileDialog.Title = "Define name for new 2D multicore design";
@@ -937,36 +937,36 @@ namespace _2DTDMScheduler
                             SOCinformation[3] = "Configuration file: " + Path.GetFileNameWithoutExtension(openFileDialog.FileName);
                             //check the init2D table
                             sycheck.checkInit2DSyntax(SOCinformation[2], SOCfilename);
-                            sysegmensymmetry2d = sycheck.SCResults.INITMESSAGES;                          
-                            if (sysegmensymmetry2d[1].Split(':')[0] == "Warning")
+                            initMessages = sycheck.SCResults.INITMESSAGES;                          
+                            if (initMessages[1].Split(':')[0] == "Warning")
                             {
-                                consoleControl.WriteOutput(sysegmensymmetry2d[0].Split(':')[0] + " warnings\n", Colors.Yellow);
-                                consoleControl.WriteOutput(sysegmensymmetry2d[1].Split(':')[1] + "\n", Colors.Yellow);
+                                consoleControl.WriteOutput(initMessages[0].Split(':')[0] + " warnings\n", Colors.Yellow);
+                                consoleControl.WriteOutput(initMessages[1].Split(':')[1] + "\n", Colors.Yellow);
                             }
-                            if (sysegmensymmetry2d[1].Split(':')[0] == "Error")
+                            if (initMessages[1].Split(':')[0] == "Error")
                             {
                                 // Setting [2] to "" is what stops creation below. The array is
                                 // also resized to the message count plus 3, though only the first
                                 // four slots are filled.
-                                SOCinformation = new string[sysegmensymmetry2d.Length + 3];
+                                SOCinformation = new string[initMessages.Length + 3];
                                 SOCinformation[0] = resultDir;
                                 SOCinformation[1] = SOCfilename;
                                 SOCinformation[2] = "";//init2D file
                                 SOCinformation[3] = "Configuration file: " + Path.GetFileNameWithoutExtension(openFileDialog.FileName);
-                                consoleControl.WriteOutput(sysegmensymmetry2d[0].Split(':')[0] + " errors\n", Colors.Red);
-                                consoleControl.WriteOutput(sysegmensymmetry2d[1].Split(':')[1] + "\n", Colors.Red);
-                                if (sysegmensymmetry2d.Length > 2)
+                                consoleControl.WriteOutput(initMessages[0].Split(':')[0] + " errors\n", Colors.Red);
+                                consoleControl.WriteOutput(initMessages[1].Split(':')[1] + "\n", Colors.Red);
+                                if (initMessages.Length > 2)
                                 {
-                                    for (int i = 2; i < sysegmensymmetry2d.Length; i++)
+                                    for (int i = 2; i < initMessages.Length; i++)
                                     {
-                                        consoleControl.WriteOutput(sysegmensymmetry2d[i] + "\n", Colors.Red);
+                                        consoleControl.WriteOutput(initMessages[i] + "\n", Colors.Red);
                                     }
                                 }
                             }
-                            if (sysegmensymmetry2d[1].Split(':')[0] == "Proceed")
+                            if (initMessages[1].Split(':')[0] == "Proceed")
                             {
-                                consoleControl.WriteOutput(sysegmensymmetry2d[0].Split(':')[0] + "\n", Colors.GreenYellow);
-                                consoleControl.WriteOutput(sysegmensymmetry2d[1].Split(':')[1] + "\n", Colors.GreenYellow);                           
+                                consoleControl.WriteOutput(initMessages[0].Split(':')[0] + "\n", Colors.GreenYellow);
+                                consoleControl.WriteOutput(initMessages[1].Split(':')[1] + "\n", Colors.GreenYellow);                           
                                 consoleControl.WriteOutput("\n", Colors.White);
                                 consoleControl.WriteOutput("SoC: " + Path.GetFileNameWithoutExtension(SOCinformation[1]) + "\n", Colors.White); // SoC name                               
                                 consoleControl.WriteOutput(SOCinformation[3] + "\n", Colors.White);                                          // Configuration file name 
@@ -1460,59 +1460,59 @@ namespace _2DTDMScheduler
             bool isCreated = true;
             try
             {
-                List<string> mydata = new List<string>();
-                mydata.Add("soc=" + SOCName);
-                mydata.Add("tam=" + TAMName);
+                List<string> configLines = new List<string>();
+                configLines.Add("soc=" + SOCName);
+                configLines.Add("tam=" + TAMName);
                 if ((bool)checkAlgorithm.IsChecked)
-                    mydata.Add("Method=SA");
+                    configLines.Add("Method=SA");
                 else
-                    mydata.Add("Method=GRD");
+                    configLines.Add("Method=GRD");
                 // An unchecked GreedyImp box selects the "Enhanced" greedy method. The key is
                 // written whichever algorithm is chosen.
                 if ((bool)GreedyImp.IsChecked)
-                    mydata.Add("GRDImpl=Normal");
+                    configLines.Add("GRDImpl=Normal");
                 else
-                    mydata.Add("GRDImpl=Enhanced");
+                    configLines.Add("GRDImpl=Enhanced");
                 if (SAImpCombobox.SelectedIndex == 0)
-                    mydata.Add("SAImpl=Fast");
+                    configLines.Add("SAImpl=Fast");
                 else if (SAImpCombobox.SelectedIndex == 1)
-                    mydata.Add("SAImpl=Normal");
+                    configLines.Add("SAImpl=Normal");
                 else
-                    mydata.Add("SAImpl=Enhanced");
-                mydata.Add("ChangedTasks=" + TBSAtrialno.Text);
-                mydata.Add("NoReruns=" + SArerun.Text);
-                mydata.Add("Step=" + TBSAstep.Text);
-                mydata.Add("InitTemp=" + TBSAinitTemp.Text);
-                mydata.Add("SAMidResults=" + ((bool)checkSAmid.IsChecked).ToString().ToLower());
-                mydata.Add("Binheight=" + binheight.Text);
-                mydata.Add("RPImpl=" + binCombobox.Text);
-                mydata.Add("PtraceEnable=" + ((bool)(enablePtrace.IsChecked)).ToString().ToLower());
+                    configLines.Add("SAImpl=Enhanced");
+                configLines.Add("ChangedTasks=" + TBSAtrialno.Text);
+                configLines.Add("NoReruns=" + SArerun.Text);
+                configLines.Add("Step=" + TBSAstep.Text);
+                configLines.Add("InitTemp=" + TBSAinitTemp.Text);
+                configLines.Add("SAMidResults=" + ((bool)checkSAmid.IsChecked).ToString().ToLower());
+                configLines.Add("Binheight=" + binheight.Text);
+                configLines.Add("RPImpl=" + binCombobox.Text);
+                configLines.Add("PtraceEnable=" + ((bool)(enablePtrace.IsChecked)).ToString().ToLower());
                 // Written as "<value>:<unit>", for example "PtracePeriod=10:us" with the default
                 // values.
-                mydata.Add("PtracePeriod=" + tbperiod.Text + ":" + CTimeUnit.SelectionBoxItem.ToString());
-                mydata.Add("UseIntervals=" + ((bool)(enableInterval.IsChecked)).ToString().ToLower());
-                mydata.Add("EnableStateRetention=" + ((bool)checkSR.IsChecked).ToString().ToLower());
-                mydata.Add("WrapperImpact=" + ((bool)checkWrapper.IsChecked).ToString().ToLower());
-                mydata.Add("ThermalEnable=" + ((bool)ThermalEnable.IsChecked).ToString().ToLower());
-                mydata.Add("RegisterOutput=" + ((bool)checkShift.IsChecked).ToString().ToLower());
-                mydata.Add("PowerEnable=" + ((bool)checkPower.IsChecked).ToString().ToLower());
+                configLines.Add("PtracePeriod=" + tbperiod.Text + ":" + CTimeUnit.SelectionBoxItem.ToString());
+                configLines.Add("UseIntervals=" + ((bool)(enableInterval.IsChecked)).ToString().ToLower());
+                configLines.Add("EnableStateRetention=" + ((bool)checkSR.IsChecked).ToString().ToLower());
+                configLines.Add("WrapperImpact=" + ((bool)checkWrapper.IsChecked).ToString().ToLower());
+                configLines.Add("ThermalEnable=" + ((bool)ThermalEnable.IsChecked).ToString().ToLower());
+                configLines.Add("RegisterOutput=" + ((bool)checkShift.IsChecked).ToString().ToLower());
+                configLines.Add("PowerEnable=" + ((bool)checkPower.IsChecked).ToString().ToLower());
                 if (PowerCombobox.SelectedIndex == 0)
-                    mydata.Add("PowerConstraint=TotalSoC " + PowerLimit.Text + ":" + CPowerUnit.SelectionBoxItem.ToString());
+                    configLines.Add("PowerConstraint=TotalSoC " + PowerLimit.Text + ":" + CPowerUnit.SelectionBoxItem.ToString());
                 else
-                    mydata.Add("PowerConstraint=PerIslandFromFile");
+                    configLines.Add("PowerConstraint=PerIslandFromFile");
                 //----------------------
-                mydata.Add("InitFreq=max");
+                configLines.Add("InitFreq=max");
                 //Here Hotpot Parameters
                 if ((bool)WinvsWSL.IsChecked)
-                    mydata.Add("hotspotParam=WIN:" + ((bool)enhotspot.IsChecked).ToString().ToLower() + ":" + ((bool)enfloor.IsChecked).ToString().ToLower() + ":" + HinitTemp.Text + ":" + "2" + ":" + ((bool)enGrid.IsChecked).ToString().ToLower());
+                    configLines.Add("hotspotParam=WIN:" + ((bool)enhotspot.IsChecked).ToString().ToLower() + ":" + ((bool)enfloor.IsChecked).ToString().ToLower() + ":" + HinitTemp.Text + ":" + "2" + ":" + ((bool)enGrid.IsChecked).ToString().ToLower());
                 else
-                    mydata.Add("hotspotParam=WSL:" + ((bool)enhotspot.IsChecked).ToString().ToLower() + ":" + ((bool)enfloor.IsChecked).ToString().ToLower() + ":" + HinitTemp.Text + ":" + "2" + ":" + ((bool)enGrid.IsChecked).ToString().ToLower());
-                mydata.Add("SchedulerPath=" + process.Text);
-                mydata.Add("HotSpotPath=" + hotspot.Text);
+                    configLines.Add("hotspotParam=WSL:" + ((bool)enhotspot.IsChecked).ToString().ToLower() + ":" + ((bool)enfloor.IsChecked).ToString().ToLower() + ":" + HinitTemp.Text + ":" + "2" + ":" + ((bool)enGrid.IsChecked).ToString().ToLower());
+                configLines.Add("SchedulerPath=" + process.Text);
+                configLines.Add("HotSpotPath=" + hotspot.Text);
                 //------------------------------
-                mydata.Add("Units=nm,um,V,MHz,us,uW,um^2");
+                configLines.Add("Units=nm,um,V,MHz,us,uW,um^2");
                 // The configuration file is written next to the design's .soc file.
-                storeConfigFile(Path.GetDirectoryName(SOCName), mydata);
+                storeConfigFile(Path.GetDirectoryName(SOCName), configLines);
 
             }
             catch

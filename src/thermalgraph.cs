@@ -129,10 +129,10 @@ namespace _2DTDMScheduler
                 // ')'. Both are made 0-based. The sets are in row order, a set per column.
                 if (tmcore.coreId.Contains(','))
                 {
-                    string[] doscores = tmcore.coreId.Split(',');
-                    int row = (int.Parse(doscores[0].Remove(0, 3))) - 1;
-                    int col = (int.Parse(doscores[1].Split(')')[0].Remove(0, 1))) - 1;
-                    int cols = tm.Count(t => t.coreId.Split(',')[0] == doscores[0]);
+                    string[] idParts = tmcore.coreId.Split(',');
+                    int row = (int.Parse(idParts[0].Remove(0, 3))) - 1;
+                    int col = (int.Parse(idParts[1].Split(')')[0].Remove(0, 1))) - 1;
+                    int cols = tm.Count(t => t.coreId.Split(',')[0] == idParts[0]);
                     graphtitle = graphtitles[row * cols + col];
                     colornumber = (row * cols + col);
                 }

@@ -2266,7 +2266,6 @@ namespace _2DTDMScheduler.TabViewModel
             "UseIntervals","EnableStateRetention","WrapperImpact","ThermalEnable","PowerEnable","InitFreq", "hotspotParam", "SchedulerPath", "HotSpotPath",
             "Units" };
 
-            List<string> foz = new List<string>();
             List<string> warningStack = new List<string>();
             List<string> differences = new List<string>();
             List<string> missingMandParams = new List<string>();
@@ -2732,21 +2731,21 @@ namespace _2DTDMScheduler.TabViewModel
                 countlines++;
             }
             differences = ConfigParam.Except(InputStringParameters).ToList();
-            foz = differences.Intersect(mandatoryConfigParam).ToList();
+            missingMandParams = differences.Intersect(mandatoryConfigParam).ToList();
 
-            if (foz.Count > 0 || errorStack.Count > 0)
+            if (missingMandParams.Count > 0 || errorStack.Count > 0)
             {
                 checkOne = new string[errorStack.Count + 2];
                 checkOne[0] = Path.GetFileNameWithoutExtension(configFile.FilePath) + ":FAIL";
                 checkOne[1] = "Error:";
-                if (foz.Count > 0)
+                if (missingMandParams.Count > 0)
                 {
-                    for (int k = 0; k < foz.Count; k++)
+                    for (int k = 0; k < missingMandParams.Count; k++)
                     {
-                        if (foz.Count - 1 == k)
-                            checkOne[1] += foz[k] + " should incorporated in config file. Check file (.c2d). ";
+                        if (missingMandParams.Count - 1 == k)
+                            checkOne[1] += missingMandParams[k] + " should incorporated in config file. Check file (.c2d). ";
                         else
-                            checkOne[1] += (foz[k] + ", ");
+                            checkOne[1] += (missingMandParams[k] + ", ");
                     }
                 }
                 if (errorStack.Count > 0)

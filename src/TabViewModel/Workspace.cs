@@ -149,10 +149,10 @@ namespace _2DTDMScheduler.TabViewModel
         public FileViewModel Open(string filepath)
         {
             //checking the incoming file path exists in the list of opened documents
-            FileViewModel ifFileViewModel = _files.FirstOrDefault(fm => fm.FilePath == filepath);
+            FileViewModel openedFile = _files.FirstOrDefault(fm => fm.FilePath == filepath);
             // Reopening a file that is already open returns the existing view model, so no
             // duplicate tab is added.
-            if (ifFileViewModel != null) return ifFileViewModel;
+            if (openedFile != null) return openedFile;
 
             FileViewModel fileModel = new FileViewModel(filepath);
             _files.Add(fileModel);
@@ -378,7 +378,7 @@ namespace _2DTDMScheduler.TabViewModel
             if (fileToCheck != null)
             {
                 //Executing static syntax check method
-                checkResults = btCheckEdit(fileToCheck);
+                checkResults = RunSyntaxCheck(fileToCheck);
 
                 //Checking contents inside each messages from syntax check anakysed data
                 for (int i = 1; i < checkResults.Length; i++)
@@ -431,12 +431,12 @@ namespace _2DTDMScheduler.TabViewModel
         /// </summary>
         /// <param name="fileView">active document</param>
         /// <returns>the messages returned by the syntax check module</returns>
-        private string[] btCheckEdit(FileViewModel fileView)
+        private string[] RunSyntaxCheck(FileViewModel fileView)
         {
             // An unsaved document with a null or empty path, or a path not on disk, skips every
             // check and gets the default {"", ""} back.
             string document = fileView.FilePath;
-            var obj = new SoCSyntaxChecker();
+            var checker = new SoCSyntaxChecker();
             // This is the default result when no branch below assigns one.
             string[] checkMessage = new string[2] { "", "" };
             string[] p_syntaxMessage = new string[2];
@@ -451,79 +451,79 @@ namespace _2DTDMScheduler.TabViewModel
                         //If selected file is .cdf file, execute core data syntax check module
                         if (Path.GetExtension(document) == ".cdf")
                         {
-                            checkMessage = obj.checkCoreDataFileSyntax(fileView);
+                            checkMessage = checker.checkCoreDataFileSyntax(fileView);
                         }
 
                         //If selected file is .init2D file, execute SoCinit data syntax check module
                         else if (string.Equals(Path.GetExtension(document), ".init2D", StringComparison.OrdinalIgnoreCase))
                         {
-                            checkMessage = obj.checkInit2DSyntax(fileView);
+                            checkMessage = checker.checkInit2DSyntax(fileView);
                         }
 
                         //If selected file is .soc file, execute soc data syntax check module
                         else if (Path.GetExtension(document) == ".soc")
                         {
-                            checkMessage = obj.checkSoCSyntax(fileView);
+                            checkMessage = checker.checkSoCSyntax(fileView);
                         }
 
                         //If selected file is .tam file, execute tam data syntax check module
                         else if (Path.GetExtension(document) == ".tam")
                         {
-                            checkMessage = obj.checkTAMSyntaxSimple(fileView);
+                            checkMessage = checker.checkTAMSyntaxSimple(fileView);
                         }
 
                         //If selected file is .c2d file, execute configurtion data syntax check module
                         else if (Path.GetExtension(document) == ".c2d")
                         {
-                            checkMessage = obj.checkConfigSyntax(fileView);
+                            checkMessage = checker.checkConfigSyntax(fileView);
                         }
 
                         //If selected file is .ptotal file, execute total Power data syntax check module
                         else if (string.Equals(Path.GetExtension(document), ".ptotal2D", StringComparison.OrdinalIgnoreCase))
                         {
-                            checkMessage = obj.checkPtotalSyntaxSimple(fileView);
+                            checkMessage = checker.checkPtotalSyntaxSimple(fileView);
                         }
 
                         //If selected file is .ptrace file, execute power trace data syntax check module
                         else if (Path.GetExtension(document) == ".ptrace")
                         {
-                            checkMessage = obj.checkPtraceSyntaxSimple(fileView);
+                            checkMessage = checker.checkPtraceSyntaxSimple(fileView);
                         }
 
                         //If selected file is .cptrace file, execute core power trace data syntax check module
                         else if (Path.GetExtension(document) == ".cptrace")
                         {
-                            checkMessage = obj.checkCPtraceSyntaxEditor(fileView);
+                            checkMessage = checker.checkCPtraceSyntaxEditor(fileView);
                         }
 
                         //If selected file is .ttotal file, execute total thermal data syntax check module
                         else if (string.Equals(Path.GetExtension(document), ".ttotal2D", StringComparison.OrdinalIgnoreCase))
                         {
-                            checkMessage = obj.checkTtotalSyntaxSimple(fileView);
+                            checkMessage = checker.checkTtotalSyntaxSimple(fileView);
                         }
 
                         //If selected file is .ttrace file, execute thermal trace data syntax check module
                         else if (Path.GetExtension(document) == ".ttrace")
                         {
-                            checkMessage = obj.checkTtraceSyntaxSimple(fileView);
+                            checkMessage = checker.checkTtraceSyntaxSimple(fileView);
                         }
 
                         //If selected file is .cttrace file, execute core thermal trace data syntax check module
                         else if (Path.GetExtension(document) == ".cttrace")
                         {
-                            checkMessage = obj.checkCTtraceSyntaxEditor(fileView);
+                            checkMessage = checker.checkCTtraceSyntaxEditor(fileView);
                         }
 
                         //If selected file is .r2d file, execute c++ TS data syntax check module
                         else if (Path.GetExtension(document) == ".r2d")
                         {
-                            checkMessage = obj.CheckTestsFromFile(fileView);
+                            checkMessage = checker.CheckTestsFromFile(fileView);
                         }
 
                         //if selected file is .flp file, execute the flp syntax check module
                         else if (Path.GetExtension(document) == ".flp")
                         {
-                            checkMessage = obj.checkFLPSyntax(fileView);
+                            checkMessage = checker.checkFLPSyntax(fileView);
                         }
 
                         //else no syntax check exists for this file type
