@@ -46,10 +46,10 @@ namespace _2DTDMScheduler
                 conn.connection();
                 SqlCommand sqlcom = new SqlCommand("user_Sp_Login", conn.con);
                 sqlcom.CommandType = CommandType.StoredProcedure;
-                sqlcom.Parameters.AddWithValue("@UserId", System.Convert.ToString(UserTextBox.Text));
+                sqlcom.Parameters.AddWithValue("@UserId", UserTextBox.Text);
                 // The password value goes through KeyEncrypt first, so the database must hold
                 // passwords encrypted the same way.
-                sqlcom.Parameters.AddWithValue("@pass", System.Convert.ToString(cryptoEngine.KeyEncrypt(PassTextBox.Password)));
+                sqlcom.Parameters.AddWithValue("@pass", cryptoEngine.KeyEncrypt(PassTextBox.Password));
                 // Only the query is guarded; a closed connection is reported as the database
                 // message, any other failure by its own message.
                 try

@@ -82,7 +82,7 @@ namespace _2DTDMScheduler
 
         private string useremail = "";
 
-        private Emailing.EmailNotifications emailing = new EmailNotifications("TDM Scheduler Notification", "");
+        private EmailNotifications emailing = new EmailNotifications("TDM Scheduler Notification", "");
         private string scheduleSOC = "";
         private bool schedulerFLAG = false;
 
@@ -298,14 +298,11 @@ namespace _2DTDMScheduler
                 //Thermal Annotated Schedule Ready
                 if (((hotspotFirstFLAG) || (hotspotThirdFLAG)) && (!mainViewModel.ProcessState.StartsWith("Running", StringComparison.InvariantCultureIgnoreCase)))
                 {
-                    // This default is overwritten on the next two lines. It only keeps the array
-                    // non-null before the check runs.
-                    string[] hotspotmessages = new string[] { "HOTSPOT:OK", "Proceed:Syntax OK.", };
                     // The HotSpot parameters are checked again on every pass. The user may have
                     // changed the HotSpot path, the platform or the initial temperature while the
                     // scheduler was running.
                     sycheck.checkHotspotParameters(hotspotSOC, (bool)enhotspot.IsChecked, hotspot.Text, (bool)WinvsWSL.IsChecked, HinitTemp.Text, (bool)enfloor.IsChecked, (bool)enGrid.IsChecked);
-                    hotspotmessages = sycheck.SCResults.HOTSPOTMESSAGES;
+                    string[] hotspotmessages = sycheck.SCResults.HOTSPOTMESSAGES;
                     // The first entry has the form "HOTSPOT:<status>". Everything else in the
                     // messages array has the form "<Kind>:<text>".
                     if (hotspotmessages[0].Split(':')[1] == "OK")
@@ -772,8 +769,7 @@ namespace _2DTDMScheduler
                     }
                     consoleTab.Focus();
                     if (listViewItem.IsSelected)
-                        if (listViewItem.IsSelected)
-                            listView.SelectedItems.Clear();
+                        listView.SelectedItems.Clear();
                 }
                 if (listViewItem.Name == "IPSoC")
                 {
@@ -786,9 +782,6 @@ namespace _2DTDMScheduler
                     bool? userClickedOK = openFileDialog.ShowDialog();
                     if (userClickedOK == true)
                     {
-                        filenames = new string[openFileDialog.FileNames.Length];
-                        // The array allocated on the line above is replaced at once by the
-                        // dialog's own array.
                         filenames = openFileDialog.FileNames;
                         foreach (string SOCIPCore in openFileDialog.FileNames)
                         {
@@ -896,7 +889,6 @@ namespace _2DTDMScheduler
                 string SOCfilename = "";
                 bool createFlag = false;
                 //Create User Selected SoC name and Directory
-                string[] initMessages = new string[2]; 
                 SaveFileDialog saveFileDialog = new SaveFileDialog();
                 saveFileDialog.Filter = "SoC Configuration File|*.soc";
                 saveFileDialog.Title = "Define name for new 2D multicore design";
@@ -937,7 +929,7 @@ namespace _2DTDMScheduler
                             SOCinformation[3] = "Configuration file: " + Path.GetFileNameWithoutExtension(openFileDialog.FileName);
                             //check the init2D table
                             sycheck.checkInit2DSyntax(SOCinformation[2], SOCfilename);
-                            initMessages = sycheck.SCResults.INITMESSAGES;                          
+                            string[] initMessages = sycheck.SCResults.INITMESSAGES;                          
                             if (initMessages[1].Split(':')[0] == "Warning")
                             {
                                 consoleControl.WriteOutput(initMessages[0].Split(':')[0] + " warnings\n", Colors.Yellow);
@@ -1132,8 +1124,7 @@ namespace _2DTDMScheduler
                 {
                     SOCName = "";
                     TAMName = "";
-                    string[] results = new string[3];
-                    results = DUT_selection();
+                    string[] results = DUT_selection();
                     SOCName = results[0];
                     consoleTab.Focus();
                     consoleControl.WriteOutput(results[1] + "\n", Colors.White);
@@ -1165,8 +1156,7 @@ namespace _2DTDMScheduler
                 if (listViewItem.Name == "TAM")
                 {
                     TAMName = "";
-                    string[] results = new string[3];
-                    results = TAM_selection();
+                    string[] results = TAM_selection();
                     TAMName = results[0];
                     consoleTab.Focus();
                     consoleControl.WriteOutput(results[1] + "\n", Colors.White);
@@ -1214,8 +1204,6 @@ namespace _2DTDMScheduler
             sycheck.SCResults = new SyntaxCheckerResults();
             string[] results = new string[3];
 
-            string[] tmp = new string[2];
-
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "SoC description File|*.soc";
             openFileDialog.Title = "Insert description file of design";
@@ -1229,20 +1217,21 @@ namespace _2DTDMScheduler
                 SOCName = results[0];
                 results[1] = "DUT: " + Path.GetFileNameWithoutExtension(openFileDialog.FileName);
                 sycheck.checkSoCSyntax(results[0]);
-                tmp = sycheck.SCResults.SOCMESSAGES;
-                results[2] = tmp[1];
+                string[] messages = sycheck.SCResults.SOCMESSAGES;
+                results[2] = messages[1];
                 
                 //set check/uncheck values in combobox
-                if (tmp[0] != "OK")
+                if (messages[0] != "OK")
                 {
-                    // One slot larger than the message array, so tmp[1..] lands at results[2..].
-                    // For example, four messages give a 5-slot array with tmp[3] at results[4].
-                    results = new string[tmp.Length + 1];
+                    // One slot larger than the message array, so messages[1..] lands at
+                    // results[2..]. For example, four messages give a 5-slot array with
+                    // messages[3] at results[4].
+                    results = new string[messages.Length + 1];
                     results[0] = "";
                     results[1] = "DUT: " + Path.GetFileNameWithoutExtension(openFileDialog.FileName);
-                    for (int i = 1; i < tmp.Length; i++)
+                    for (int i = 1; i < messages.Length; i++)
                     {
-                        results[i + 1] = tmp[i];
+                        results[i + 1] = messages[i];
                     }
 
                 }
@@ -1296,7 +1285,6 @@ namespace _2DTDMScheduler
         private string[] TAM_selection()
         {
             string[] results = new string[3];
-            string[] tmp = new string[2];
             //TAM Config FILE
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Title = "Insert TAM Configuration File";
@@ -1308,17 +1296,17 @@ namespace _2DTDMScheduler
                 results[0] = openFileDialog.FileName;
                 results[1] = "TAM: " + Path.GetFileNameWithoutExtension(openFileDialog.FileName);
                 sycheck.checkTAMSyntax(results[0], SOCName);
-                tmp = sycheck.SCResults.TAMMESSAGES;
-                results[2] = tmp[1];
+                string[] messages = sycheck.SCResults.TAMMESSAGES;
+                results[2] = messages[1];
                 //set check/uncheck values in combobox
-                if (tmp[0] != "OK")
+                if (messages[0] != "OK")
                 {
-                    results = new string[tmp.Length + 1];
+                    results = new string[messages.Length + 1];
                     results[0] = "";
                     results[1] = "TAM: " + Path.GetFileNameWithoutExtension(openFileDialog.FileName);
-                    for (int i = 1; i < tmp.Length; i++)
+                    for (int i = 1; i < messages.Length; i++)
                     {
-                        results[i + 1] = tmp[i];
+                        results[i + 1] = messages[i];
                     }
                 }
                 else
@@ -1357,11 +1345,10 @@ namespace _2DTDMScheduler
             }
             else
             {
-                string[] results = new string[] { "", "" };
                 // Checks frequencies against soc2d, which holds the last created design rather
                 // than the one just selected.
                 sycheck.checkFrequencyCompatibility(soc2d);
-                results = sycheck.SCResults.FREQCOMPMESSAGES;
+                string[] results = sycheck.SCResults.FREQCOMPMESSAGES;
                 if (results[0] == "OK")
                 {
 
@@ -1740,8 +1727,7 @@ namespace _2DTDMScheduler
         /// </summary>
         private void showScheduleGraph()
         {
-            bool checksread;
-            checksread = mainViewModel.Graph.readTestsFromFile();
+            bool checksread = mainViewModel.Graph.readTestsFromFile();
             if (checksread)
             {
                 // includeThermal is not reset here. A thermal flag left over from an earlier view
@@ -1761,8 +1747,7 @@ namespace _2DTDMScheduler
         }
         private void showPowerAnnotatedSchedule()
         {
-            bool checksread;
-            checksread = mainViewModel.Graph.readTestsFromFile();
+            bool checksread = mainViewModel.Graph.readTestsFromFile();
             if (checksread)
             {
                 mainViewModel.Graph.includeThermal = false;
@@ -1785,8 +1770,7 @@ namespace _2DTDMScheduler
         }
         private void showThermalAnnotatedSchedule()
         {
-            bool checksread;
-            checksread = mainViewModel.Graph.readTestsFromFile();
+            bool checksread = mainViewModel.Graph.readTestsFromFile();
             if (checksread)
             {
                 mainViewModel.Graph.includePower = false;
@@ -2024,8 +2008,7 @@ namespace _2DTDMScheduler
             checksread = mainViewModel.FloorplanGraph.SoC2DreadFloorplanFromFiles(flpFile);
             if (checksread)
             {
-                string[] results = new string[] { "OK", "Proceed:Syntax OK. " };
-                results = sycheck.checkTimeScale(mainViewModel.FloorplanGraph.SoCName);
+                string[] results = sycheck.checkTimeScale(mainViewModel.FloorplanGraph.SoCName);
                 if (results[0] == "OK")
                 {
                     mainViewModel.FloorplanGraph.FromItemsPower();
@@ -2082,8 +2065,7 @@ namespace _2DTDMScheduler
             checksread = mainViewModel.FloorplanGraph.SoC2DreadFloorplanFromFiles(flpFile);
             if (checksread)
             {
-                string[] results = new string[] { "OK", "Proceed:Syntax OK. " };
-                results = sycheck.checkTimeScale(mainViewModel.FloorplanGraph.SoCName);
+                string[] results = sycheck.checkTimeScale(mainViewModel.FloorplanGraph.SoCName);
                 if (results[0] == "OK")
                 {
                     mainViewModel.FloorplanGraph.FromItemsThermal();
@@ -2158,7 +2140,7 @@ namespace _2DTDMScheduler
         /// </summary>
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
-            System.Windows.Controls.CheckBox checkBox = e.OriginalSource as CheckBox;
+            CheckBox checkBox = e.OriginalSource as CheckBox;
             if (checkBox.Name == "checkPower")
             {
                 enablePtrace.IsChecked = true;
@@ -2193,7 +2175,7 @@ namespace _2DTDMScheduler
         }
         private void CheckBox_Unchecked(object sender, RoutedEventArgs e)
         {
-            System.Windows.Controls.CheckBox checkBox = e.OriginalSource as CheckBox;
+            CheckBox checkBox = e.OriginalSource as CheckBox;
             if (checkBox.Name == "checkPower")
             {
                 enablePtrace.IsChecked = false;                
@@ -2236,16 +2218,14 @@ namespace _2DTDMScheduler
         /// </summary>
         private void console_Click(object sender, RoutedEventArgs e)
         {
-            System.Windows.Controls.Button button = e.OriginalSource as System.Windows.Controls.Button;
+            Button button = e.OriginalSource as Button;
             string result = "";
             OpenFileDialog dialog = new OpenFileDialog();
             if(button.Name == "SchedulerPath")
                  dialog.Filter = "Scheduler Path|*.exe|WSL Console File|*.*";
             else
                 dialog.Filter = "Hotspot Config File|*.config|WSL Console File|*.*";
-            Nullable<bool> userClickedOK = dialog.ShowDialog();
-            // Set after ShowDialog has returned, so it has no effect on the dialog already shown.
-            dialog.Multiselect = false;
+            bool? userClickedOK = dialog.ShowDialog();
             if (userClickedOK == true)
             {
                 result = dialog.FileName;
@@ -2275,7 +2255,7 @@ namespace _2DTDMScheduler
         /// </summary>
         private void update_Click(object sender, RoutedEventArgs e)
         {
-            System.Windows.Controls.Button button = e.OriginalSource as System.Windows.Controls.Button;
+            Button button = e.OriginalSource as Button;
             CryptoEngine Crypt = new CryptoEngine();
             int n = 0;// for checking "CommandExecuteNonQuery "
             if (button.Name == "UserEmail")
@@ -2547,9 +2527,7 @@ namespace _2DTDMScheduler
         /// </summary>
         private pMeasurementSet GetCorePowerSet(object checkBoxObject)
         {
-           CheckBox clickedCheckBox = (CheckBox)checkBoxObject;
-            pMeasurementSet corepowerset = (pMeasurementSet)clickedCheckBox.DataContext;
-            return corepowerset;
+            return (pMeasurementSet)((CheckBox)checkBoxObject).DataContext;
         }
 
         private void PUCombobox_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -2619,9 +2597,7 @@ namespace _2DTDMScheduler
         }
         private tMeasurementSet GetCoreThermalSet(object checkBoxObject)
         {
-            CheckBox clickedCheckBox = (CheckBox)checkBoxObject;
-            tMeasurementSet corethermalset = (tMeasurementSet)clickedCheckBox.DataContext;
-            return corethermalset;
+            return (tMeasurementSet)((CheckBox)checkBoxObject).DataContext;
         }
 
         private void TUCombobox_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -120,7 +120,7 @@ namespace _2DTDMScheduler
             // Scale factors turn file values into display units: power by 1 over the factor of the
             // chosen power unit, time by the ratio of the file's time unit to the chosen time
             // unit, so a file in ms shown in us gives a time factor of 1000.
-            powerfactor = Convert.ToSingle(((1.0) / mu.unitsByAbrev[BaseUnits[5]].c));
+            powerfactor = Convert.ToSingle(1.0 / mu.unitsByAbrev[BaseUnits[5]].c);
             timefactor = Convert.ToSingle(mu.unitsByAbrev[timescale.unit].c / mu.unitsByAbrev[BaseUnits[4]].c);
 
             // The factors are computed from FileName before this check, so an empty name still
@@ -170,7 +170,7 @@ namespace _2DTDMScheduler
                         line.Points.Add(new DataPoint(0, 0));
                         for (int k = 0; k < powerseries.Count; k++)
                         {
-                            line.Points.Add(new DataPoint((double)(powerseries[k].x * timefactor), (double)(powerseries[k].y * powerfactor)));
+                            line.Points.Add(new DataPoint(powerseries[k].x * timefactor, powerseries[k].y * powerfactor));
                         }
                         powerModel.Series.Add(line);
                     }
@@ -186,7 +186,7 @@ namespace _2DTDMScheduler
                         line.Points.Add(new DataPoint(0, 0));
                         for (int k = 0; k < powerseries.Count; k++)
                         {
-                            line.Points.Add(new DataPoint((double)(powerseries[k].x * timefactor), (double)(powerseries[k].y * powerfactor)));
+                            line.Points.Add(new DataPoint(powerseries[k].x * timefactor, powerseries[k].y * powerfactor));
                         }
                         powerModel.Series.Add(line);
                     }
@@ -202,7 +202,7 @@ namespace _2DTDMScheduler
                         line.Points.Add(new DataPoint(0, 0));
                         for (int k = 0; k < powerseries.Count; k++)
                         {
-                            line.Points.Add(new DataPoint((double)(powerseries[k].x * timefactor), (double)(powerseries[k].y * powerfactor)));
+                            line.Points.Add(new DataPoint(powerseries[k].x * timefactor, powerseries[k].y * powerfactor));
                         }
                         powerModel.Series.Add(line);
                     }
@@ -477,7 +477,7 @@ namespace _2DTDMScheduler
             newLine.Points.Add(new DataPoint(0, 0));
             for (int k = 0; k < pmcore.powerSerie.Count; k++)
             {
-                newLine.Points.Add(new DataPoint((double)(pmcore.powerSerie[k].x * timefactor), (double)(pmcore.powerSerie[k].y * powerfactor)));
+                newLine.Points.Add(new DataPoint(pmcore.powerSerie[k].x * timefactor, pmcore.powerSerie[k].y * powerfactor));
             }
             return newLine;
 

@@ -184,7 +184,7 @@ namespace _2DTDMScheduler
                         this.scheduleModel.Annotations.Add(arrow);
                         // The time passed in is the clicked y in display units, the same units as
                         // the time axis.
-                        if (includePower || includeThermal) this.scheduleModel.Subtitle = Calculate2DSchedulePowerTemperature((series as XYAxisSeries).InverseTransform(e.Position).Y);
+                        if (includePower || includeThermal) this.scheduleModel.Subtitle = Calculate2DSchedulePowerTemperature(series.InverseTransform(e.Position).Y);
                         this.scheduleModel.InvalidatePlot(false);
                     });
                 }

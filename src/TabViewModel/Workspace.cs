@@ -139,9 +139,8 @@ namespace _2DTDMScheduler.TabViewModel
             
             if (dlg.ShowDialog().GetValueOrDefault())
             {
-                FileViewModel fm = Open(dlg.FileName);
                 // If the returned document is already active, the setter raises no change event.
-                ActiveDocument = fm;
+                ActiveDocument = Open(dlg.FileName);
             }
         }
         #endregion
@@ -373,12 +372,10 @@ namespace _2DTDMScheduler.TabViewModel
 
         internal void Check(FileViewModel fileToCheck)
         {
-            string[] checkResults = new string[2];
-
             if (fileToCheck != null)
             {
                 //Executing static syntax check method
-                checkResults = RunSyntaxCheck(fileToCheck);
+                string[] checkResults = RunSyntaxCheck(fileToCheck);
 
                 //Checking contents inside each messages from syntax check anakysed data
                 for (int i = 1; i < checkResults.Length; i++)
@@ -439,7 +436,6 @@ namespace _2DTDMScheduler.TabViewModel
             var checker = new SoCSyntaxChecker();
             // This is the default result when no branch below assigns one.
             string[] checkMessage = new string[2] { "", "" };
-            string[] p_syntaxMessage = new string[2];
 
             if (document != null)
                 if (document != "")
@@ -532,34 +528,9 @@ namespace _2DTDMScheduler.TabViewModel
                             // Only slot 1 is set, so Check shows this text with no category.
                             checkMessage[1] = "Not available syntax check.";
                         }
-
-                        for (int i = 1; i < checkMessage.Length; i++)
-                        {
-                            if (checkMessage[i].Split(new[] { ':' })[0] == "Proceed")
-                            {
-                                p_syntaxMessage[0] = "Proceed";
-                                p_syntaxMessage[1] += checkMessage[i].Split(new[] { ':' })[1] + "\n";
-                            }
-                            else if (checkMessage[i].Split(new[] { ':' })[0] == "Warning")
-                            {
-                                p_syntaxMessage[0] = "Warning";
-                                p_syntaxMessage[1] += checkMessage[i].Split(new[] { ':' })[1] + "\n";
-                            }
-                            else if (checkMessage[i].Split(new[] { ':' })[0] == "Error")
-                            {
-                                p_syntaxMessage[0] = "Error";
-                                p_syntaxMessage[1] += checkMessage[i].Split(new[] { ':' })[1] + "\n";
-                            }
-                            else
-                            {
-                                p_syntaxMessage[0] = "";
-                                p_syntaxMessage[1] += checkMessage[i] + "\n";
-                            }
-                        }
                     }
                 }
 
-            // Only checkMessage is returned to the caller.
             return checkMessage;
         }
         #endregion
