@@ -172,16 +172,15 @@ namespace _2DTDMScheduler
 
         // generate an array which stores the number of component in a voltage island
         public string[] getislandspercore(string SoCfile) {
-            string[] islandspercore = new string[0];
             string[] result = new string[1];
 
             // The whole file is read at once, and a missing file throws from here.
-            islandspercore = File.ReadAllLines(SoCfile);
+            string[] socLines = File.ReadAllLines(SoCfile);
 
-            for (int i = 0; i < islandspercore.Length; i++) {
-                string[] candidate = islandspercore[i].Split(':');
+            for (int i = 0; i < socLines.Length; i++) {
+                string[] candidate = socLines[i].Split(':');
                 if (candidate[0] == "ISLAND_ASSIGN") {
-                    string[] cut1 = islandspercore[i].Split('[');
+                    string[] cut1 = socLines[i].Split('[');
                     // This assumes an opening and a closing bracket on the same line. Without a
                     // '[' the index 1 lookup throws.
                     string[] cut2 = cut1[1].Split(']');
@@ -271,11 +270,11 @@ namespace _2DTDMScheduler
                                                                + string.Format("{0:0.00}", maxh) + ")");
 
             //Adding Full area areainfo
-            double Thermalcorearea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
+            double chipArea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
             // The area is the chip width times its height (the rightmost and the topmost core
             // edges), times areafactor. With 1000 × 800 and a factor of 1, it reads
             // "Area = 800000.00um^2".
-            areainfo.Add("Area = " + string.Format("{0:0.00}", Thermalcorearea) + mu.unitsByAbrev[baseunits[6]].abbrev);
+            areainfo.Add("Area = " + string.Format("{0:0.00}", chipArea) + mu.unitsByAbrev[baseunits[6]].abbrev);
 			
 
             floorplanModel.Title = "Floorplan of " + Path.GetFileNameWithoutExtension(SoCName) + " SoC";
@@ -434,11 +433,11 @@ namespace _2DTDMScheduler
                                                                    + string.Format("{0:0.00}", maxh) + ")");
 
                 //Adding Full area areainfo
-                double Thermalcorearea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
+                double chipArea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
                 // mu2 (µm × µm) is computed but not used in the label, which takes baseunits[6]
                 // instead.
                 MetricUnit mu2 = mu.mult(mu.unitsByAbrev[baseunits[1]], mu.unitsByAbrev[baseunits[1]]);
-                areainfo.Add("Area = " + string.Format("{0:0.00}", Thermalcorearea) + mu.unitsByAbrev[baseunits[6]].abbrev);
+                areainfo.Add("Area = " + string.Format("{0:0.00}", chipArea) + mu.unitsByAbrev[baseunits[6]].abbrev);
 
                 floorplanModel.Title = "Power Profile of Test Schedule depicted on Floorplan of " + Path.GetFileNameWithoutExtension(SoCName) + " SoC";
                 floorplanModel.TitleFontSize = 16;
@@ -557,9 +556,9 @@ namespace _2DTDMScheduler
                                                                    + string.Format("{0:0.00}", maxh) + ")");
 
                 //Adding Full area areainfo
-                double Thermalcorearea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
+                double chipArea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
                 MetricUnit mu2 = mu.mult(mu.unitsByAbrev[baseunits[1]], mu.unitsByAbrev[baseunits[1]]);
-                areainfo.Add("Area = " + string.Format("{0:0.00}", Thermalcorearea) + mu.unitsByAbrev[baseunits[6]].abbrev);
+                areainfo.Add("Area = " + string.Format("{0:0.00}", chipArea) + mu.unitsByAbrev[baseunits[6]].abbrev);
 
                 floorplanModel.Title = "Thermal Profile of Test Schedule depicted on Floorplan of " + Path.GetFileNameWithoutExtension(SoCName) + " SoC";
                 floorplanModel.TitleFontSize = 16;
@@ -691,9 +690,9 @@ namespace _2DTDMScheduler
                                                                    + string.Format("{0:0.00}", maxh) + ")");
 
                 //Adding Full area areainfo
-                double Thermalcorearea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
+                double chipArea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
                 MetricUnit mu2 = mu.mult(mu.unitsByAbrev[baseunits[1]], mu.unitsByAbrev[baseunits[1]]);
-                areainfo.Add("Area = " + string.Format("{0:0.00}", Thermalcorearea) + mu.unitsByAbrev[baseunits[6]].abbrev);
+                areainfo.Add("Area = " + string.Format("{0:0.00}", chipArea) + mu.unitsByAbrev[baseunits[6]].abbrev);
 
                 if (grid)
                 {

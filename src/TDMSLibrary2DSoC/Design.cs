@@ -318,7 +318,7 @@ namespace TDMSLibrary2DSoC
             int islands = islandOf.Values.Max();
             string[] trace = System.IO.File.ReadAllLines(File(".ttrace")).Where(l => l.Trim().Length > 0 && !l.StartsWith("#")).ToArray();
             string[] names = Regex.Split(trace[0].Trim(), @"\s+");
-            double start = DesignFile.Parse(initTemp) - 273.15;
+            double start = DesignFile.Parse(initTemp) - SyntaxChecker.Kelvin;
             var lines = new List<string> { string.Join(" ", Enumerable.Repeat(start, islands + 1).Select(t => t.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))) };
             foreach (string row in trace.Skip(1))
             {

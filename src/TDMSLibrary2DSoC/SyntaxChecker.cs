@@ -22,7 +22,7 @@ namespace TDMSLibrary2DSoC
         private readonly SoCSyntaxChecker checker = new SoCSyntaxChecker(false);
         private readonly GetMetricUnit mu = new GetMetricUnit();
         private static readonly Regex timeScaleHeader = new Regex(@"^\s*(?:timescale\s*:|PtracePeriod\s*=)\s*(\d+)\s*:\s*(\w+)");
-        private const double Kelvin = 273.15;
+        internal const double Kelvin = 273.15;
 
         private static FileViewModel Doc(string path)
         {
