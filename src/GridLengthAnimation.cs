@@ -52,8 +52,8 @@ namespace _2DTDMScheduler
         /// </summary>
         public override object GetCurrentValue(object defaultOriginValue, object defaultDestinationValue, AnimationClock animationClock)
         {
-            double fromVal = ((GridLength)GetValue(GridLengthAnimation.FromProperty)).Value;
-            double toVal = ((GridLength)GetValue(GridLengthAnimation.ToProperty)).Value;
+            double fromVal = From.Value;
+            double toVal = To.Value;
 
             // Both branches give the same linear blend: at progress 0.25 from 4 to 2, (1 - 0.25) *
             // 2 + 2 = 3.5, and from 2 to 4, 0.25 * 2 + 2 = 2.5.

@@ -21,7 +21,7 @@ namespace _2DTDMScheduler
         NotifyingProperty EditorStateProperty = new NotifyingProperty("EditorState", typeof(string), default(string));
         NotifyingProperty EditorLineStateProperty = new NotifyingProperty("EditorLineState", typeof(string), default(string));
         NotifyingProperty CorePowerProperty = new NotifyingProperty("CorePower", typeof(string), default(string));
-        NotifyingProperty TimeIndexProperty = new NotifyingProperty("TimeIndex", typeof(int), (int)(0));
+        NotifyingProperty TimeIndexProperty = new NotifyingProperty("TimeIndex", typeof(int), 0);
 
         /// <summary>
         /// The plain model and graph properties below raise no change notification; the view sees

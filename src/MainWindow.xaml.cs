@@ -2256,7 +2256,7 @@ namespace _2DTDMScheduler
         private void update_Click(object sender, RoutedEventArgs e)
         {
             Button button = e.OriginalSource as Button;
-            CryptoEngine Crypt = new CryptoEngine();
+            CryptoEngine crypt = new CryptoEngine();
             int n = 0;// for checking "CommandExecuteNonQuery "
             if (button.Name == "UserEmail")
             {
@@ -2342,7 +2342,7 @@ namespace _2DTDMScheduler
                     cmd1.CommandType = CommandType.StoredProcedure;
 
                     //we used AddWithValue <for sending Parameters>
-                    cmd1.Parameters.AddWithValue("@pwd", Crypt.KeyEncrypt(pwd1.Password));//passing TextBox value to CommandExecuteNonQueryProcedure
+                    cmd1.Parameters.AddWithValue("@pwd", crypt.KeyEncrypt(pwd1.Password));//passing TextBox value to CommandExecuteNonQueryProcedure
                     cmd1.Parameters.AddWithValue("@UserId", USEREMAIL);
                     try
                     {
