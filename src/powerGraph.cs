@@ -128,8 +128,8 @@ namespace _2DTDMScheduler
             if (FileName != "")
             {
                 List<String> graphsolutions = new List<String>();
-                double maxtime = 0.0, max = 0.0, maxendtime = 0.0, minmax = 0.0;
-                String filefoldername = Path.GetExtension(FileName).Replace(".", "");
+                double maxtime = 0.0, max = 0.0, maxendtime = 0.0, maxpower = 0.0;
+                String fileExtension = Path.GetExtension(FileName).Replace(".", "");
 
                 powerModel.Series.Clear();
                 NumGraphs = pm.Count;
@@ -138,23 +138,23 @@ namespace _2DTDMScheduler
                     List<cPoint> powerseries = pm[j].powerSerie;
                     foreach (TDMSLibrary2DSoC.cPoint p in powerseries)
                     {
-                        // minmax and maxendtime collect the largest power and time over all
+                        // maxpower and maxendtime collect the largest power and time over all
                         // series, in file units, for the axis limits.
-                        if (minmax < p.y) minmax = p.y;
+                        if (maxpower < p.y) maxpower = p.y;
                         if (maxendtime < p.x) maxendtime = p.x;
                     }
 
                     //****** Set up titles of output graphs ***********************************
-                    if (filefoldername == "ptotal2D")
+                    if (fileExtension == "ptotal2D")
                     {
                         if (pm[j].coreId == "TP") graphsolutions.Add("Total Power: SoC Power Graph (" + BaseUnits[5] + ")");
                         else graphsolutions.Add("Island I" + (j + 1).ToString() + ": Power Graph (" + BaseUnits[5] + ")");
                     }
-                    if (filefoldername == "ptrace") graphsolutions.Add(graphtitles[j]);
-                    if (filefoldername == "cptrace") graphsolutions.Add(graphtitles[j]);
+                    if (fileExtension == "ptrace") graphsolutions.Add(graphtitles[j]);
+                    if (fileExtension == "cptrace") graphsolutions.Add(graphtitles[j]);
 
                     //*********** Plot set of points for output graphs *************************
-                    if (filefoldername == "ptotal2D") //It is a power graph per island
+                    if (fileExtension == "ptotal2D") //It is a power graph per island
                     {
                         // The Jet palette is made ten times the number of series plus one, and
                         // every tenth color is used, so neighbouring curves get well separated
@@ -174,7 +174,7 @@ namespace _2DTDMScheduler
                         }
                         powerModel.Series.Add(line);
                     }
-                    if (filefoldername == "ptrace") //It is a power graph per core
+                    if (fileExtension == "ptrace") //It is a power graph per core
                     {
                         var line = new LineSeries
                         {
@@ -190,7 +190,7 @@ namespace _2DTDMScheduler
                         }
                         powerModel.Series.Add(line);
                     }
-                    if (filefoldername == "cptrace") //It is a benchmark power graph
+                    if (fileExtension == "cptrace") //It is a benchmark power graph
                     {
                         var line = new LineSeries
                         {
@@ -208,11 +208,11 @@ namespace _2DTDMScheduler
                     }
                 }
                 //*********** Set the plot range properties *********************************
-                maxtime = ((double)maxendtime + 0.1 * maxendtime) * timefactor;
-                max = ((double)minmax + 0.1 * minmax) * powerfactor;
-                if (filefoldername == "ptotal2D") powerModel.Title = "Test Power Graph per Voltage Island of " + System.IO.Path.GetFileNameWithoutExtension(FileName) + " SoC";
-                else if (filefoldername == "ptrace") powerModel.Title = "Test Power Graph per Core of " + System.IO.Path.GetFileNameWithoutExtension(FileName) + " SoC";
-                else if (filefoldername == "cptrace") powerModel.Title = "Test Power Graph of " + System.IO.Path.GetFileNameWithoutExtension(FileName) + " core";
+                maxtime = (maxendtime + 0.1 * maxendtime) * timefactor;
+                max = (maxpower + 0.1 * maxpower) * powerfactor;
+                if (fileExtension == "ptotal2D") powerModel.Title = "Test Power Graph per Voltage Island of " + System.IO.Path.GetFileNameWithoutExtension(FileName) + " SoC";
+                else if (fileExtension == "ptrace") powerModel.Title = "Test Power Graph per Core of " + System.IO.Path.GetFileNameWithoutExtension(FileName) + " SoC";
+                else if (fileExtension == "cptrace") powerModel.Title = "Test Power Graph of " + System.IO.Path.GetFileNameWithoutExtension(FileName) + " core";
                 else powerModel.Title = "Test Power Graph based on file " + System.IO.Path.GetFileNameWithoutExtension(FileName);
                 powerModel.TitleFontSize = 16;
                 powerModel.TitleColor = OxyColors.DarkSlateGray;
@@ -243,9 +243,8 @@ namespace _2DTDMScheduler
             {
                 PowerName = dlg.FileName;
                 string ptotalfilename = dlg.FileName;
-                string[] errMessage = new string[2] { "OK", "Proceed:Syntax OK. " };
                 //Check ptotal file syntax against wrong time scale
-                errMessage = sycheckgraphs.checkTimeScale(PowerName);
+                string[] errMessage = sycheckgraphs.checkTimeScale(PowerName);
                 if (errMessage[0] == "OK")
                 {
                     //Determine the timescale used in the EXPERIMENT
@@ -293,9 +292,8 @@ namespace _2DTDMScheduler
                 SocPtraceName = dlg.FileName;
 
                 string ptracefilename = dlg.FileName;
-                string[] errMessage = new string[2] { "OK", "Proceed:Syntax OK. " };
                 //Check ptrace file syntax against wrong time scale
-                errMessage = sycheckgraphs.checkTimeScale(SocPtraceName);
+                string[] errMessage = sycheckgraphs.checkTimeScale(SocPtraceName);
                 if (errMessage[0] == "OK")
                 {
                     //Determine the timescale used in the EXPERIMENT

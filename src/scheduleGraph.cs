@@ -378,8 +378,7 @@ namespace _2DTDMScheduler
             bool ok = false;
             if ((File.Exists(this.SoCName)) && (File.Exists(this.SoCPowerName)))
             {
-                string[] status1 = new string[2] { "OK", "Proceed:Syntax OK. " };
-                status1 = sycheckgraphs.checkTimeScale(this.SoCPowerName);
+                string[] status1 = sycheckgraphs.checkTimeScale(this.SoCPowerName);
                 if (status1[0] == "OK")
                 {
                     timescale = sycheckgraphs.getTimeScale(this.SoCPowerName);
@@ -391,8 +390,7 @@ namespace _2DTDMScheduler
             else if ((File.Exists(this.SoCName)) && (File.Exists(this.SoCName.Remove(this.SoCName.Length - 8) + ".ptotal2D")))
             {
                 SoCPowerName = this.SoCName.Remove(this.SoCName.Length - 8) + ".ptotal2D";
-                string[] status1 = new string[2] { "OK", "Proceed:Syntax OK. " };
-                status1 = sycheckgraphs.checkTimeScale(this.SoCPowerName);
+                string[] status1 = sycheckgraphs.checkTimeScale(this.SoCPowerName);
                 if (status1[0] == "OK")
                 {
                     timescale = sycheckgraphs.getTimeScale(this.SoCPowerName);
@@ -410,8 +408,7 @@ namespace _2DTDMScheduler
                 if (result == true)
                 {
                     SoCPowerName = dlg2.FileNames[0];
-                    string[] status1 = new string[2] { "OK", "Proceed:Syntax OK. " };
-                    status1 = sycheckgraphs.checkTimeScale(this.SoCPowerName);
+                    string[] status1 = sycheckgraphs.checkTimeScale(this.SoCPowerName);
                     if (status1[0] == "OK")
                     {
                         timescale = sycheckgraphs.getTimeScale(this.SoCPowerName);
@@ -448,8 +445,7 @@ namespace _2DTDMScheduler
             bool ok = false;
             if ((File.Exists(this.SoCName)) && (File.Exists(this.SoCThermalName)))
             {
-                string[] status1 = new string[2] { "OK", "Proceed:Syntax OK. " };
-                status1 = sycheckgraphs.checkTimeScale(this.SoCThermalName);
+                string[] status1 = sycheckgraphs.checkTimeScale(this.SoCThermalName);
                 if (status1[0] == "OK")
                 {
                     timescale = sycheckgraphs.getTimeScale(this.SoCThermalName);
@@ -461,8 +457,7 @@ namespace _2DTDMScheduler
             else if ((File.Exists(this.SoCName)) && (File.Exists(this.SoCName.Remove(this.SoCName.Length - 8) + ".ttotal2D")))
             {
                 SoCThermalName = this.SoCName.Remove(this.SoCName.Length - 8) + ".ttotal2D";
-                string[] status1 = new string[2] { "OK", "Proceed:Syntax OK. " };
-                status1 = sycheckgraphs.checkTimeScale(this.SoCThermalName);
+                string[] status1 = sycheckgraphs.checkTimeScale(this.SoCThermalName);
                 if (status1[0] == "OK")
                 {
                     timescale = sycheckgraphs.getTimeScale(this.SoCThermalName);
@@ -480,8 +475,7 @@ namespace _2DTDMScheduler
                 if (result == true)
                 {
                     SoCThermalName = dlg2.FileNames[0];
-                    string[] status1 = new string[2] { "OK", "Proceed:Syntax OK. " };
-                    status1 = sycheckgraphs.checkTimeScale(this.SoCThermalName);
+                    string[] status1 = sycheckgraphs.checkTimeScale(this.SoCThermalName);
                     if (status1[0] == "OK")
                     {
                         timescale = sycheckgraphs.getTimeScale(this.SoCThermalName);
