@@ -136,7 +136,7 @@ namespace _2DTDMScheduler
                 for (int j = 0; j < NumGraphs; j++)
                 {
                     List<cPoint> powerseries = pm[j].powerSerie;
-                    foreach (TDMSLibrary2DSoC.cPoint p in powerseries)
+                    foreach (cPoint p in powerseries)
                     {
                         // maxpower and maxendtime collect the largest power and time over all
                         // series, in file units, for the axis limits.
@@ -482,17 +482,17 @@ namespace _2DTDMScheduler
         }
 
 
-        public void AddCorePowerCurve(TDMSLibrary2DSoC.pMeasurementSet pmcore)
+        public void AddCorePowerCurve(pMeasurementSet pmcore)
         {
             powerModel.Series.Add(CreatePowerCoreSeries(pmcore));
             UpdatePlot();
         }
 
-        public void RemoveCorePowerCurve(TDMSLibrary2DSoC.pMeasurementSet pmcoree)
+        public void RemoveCorePowerCurve(pMeasurementSet pmcore)
         {
             // Only the first series with this id is removed; if none matches, the series list is
             // left as it was.
-            var seriesToBeRemoved = FindSeries(pmcoree.coreId);
+            var seriesToBeRemoved = FindSeries(pmcore.coreId);
             powerModel.Series.Remove(seriesToBeRemoved);
             UpdatePlot();
         }

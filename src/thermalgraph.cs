@@ -4,6 +4,7 @@ using OxyPlot.Series;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TDMSLibrary2DSoC;
 
 namespace _2DTDMScheduler
 {
@@ -30,14 +31,14 @@ namespace _2DTDMScheduler
         public string SocTtraceName = "";
         public string CoreTtraceName = "";
         private string[] graphtitles = new string[1];
-        public List<List<TDMSLibrary2DSoC.cPoint>> BenchgraphsolutionsList = new List<List<TDMSLibrary2DSoC.cPoint>>();
+        public List<List<cPoint>> BenchgraphsolutionsList = new List<List<cPoint>>();
         private int NumGraphs = 0;
-        public List<TDMSLibrary2DSoC.tMeasurementSet> tm = new List<TDMSLibrary2DSoC.tMeasurementSet>();
-        TDMSLibrary2DSoC.GetMetricUnit mu = new TDMSLibrary2DSoC.GetMetricUnit();
+        public List<tMeasurementSet> tm = new List<tMeasurementSet>();
+        GetMetricUnit mu = new GetMetricUnit();
         private string[] baseunits = new string[] { "nm", "um", "V", "MHz", "us", "uW", "um^2" };
-        TDMSLibrary2DSoC.TimeScale timescale = new TDMSLibrary2DSoC.TimeScale();
+        TimeScale timescale = new TimeScale();
         private float timefactor = 1.0f;
-        TDMSLibrary2DSoC.SyntaxChecker sycheckgraphs = new TDMSLibrary2DSoC.SyntaxChecker();
+        SyntaxChecker sycheckgraphs = new SyntaxChecker();
 
         #region Methods
 
@@ -84,7 +85,7 @@ namespace _2DTDMScheduler
             thermalModel.Title = "";
             SetUpModel();
             thermalModel.InvalidatePlot(true);
-            timescale = new TDMSLibrary2DSoC.TimeScale();
+            timescale = new TimeScale();
             timefactor = 1.0f;
             thermalName = "";
             SocTtraceName = "";
@@ -110,7 +111,7 @@ namespace _2DTDMScheduler
         /// Builds a curve for one measurement set added on its own. Its title and colour slot come
         /// from the graphtitles of the last loaded file.
         /// </summary>
-        private Series CreatethermalCoreSeries(TDMSLibrary2DSoC.tMeasurementSet tmcore)
+        private Series CreatethermalCoreSeries(tMeasurementSet tmcore)
         {
             string graphtitle = "";
             string graphcoreId = "";
@@ -159,13 +160,13 @@ namespace _2DTDMScheduler
             return ls;
         }
 
-        public void AddCorethermalCurve(TDMSLibrary2DSoC.tMeasurementSet tmcore)
+        public void AddCorethermalCurve(tMeasurementSet tmcore)
         {
             thermalModel.Series.Add(CreatethermalCoreSeries(tmcore));
             UpdatePlot();
         }
 
-        public void RemoveCorethermalCurve(TDMSLibrary2DSoC.tMeasurementSet tmcore)
+        public void RemoveCorethermalCurve(tMeasurementSet tmcore)
         {
             var s = FindSeries(tmcore.coreId);
             thermalModel.Series.Remove(s);
@@ -235,8 +236,8 @@ namespace _2DTDMScheduler
                 NumGraphs = tm.Count;
                 for (int graphNum = 0; graphNum < NumGraphs; graphNum++)
                 {
-                    List<TDMSLibrary2DSoC.cPoint> solPoints = tm[graphNum].thermalSerie;
-                    foreach (TDMSLibrary2DSoC.cPoint sp in solPoints)
+                    List<cPoint> solPoints = tm[graphNum].thermalSerie;
+                    foreach (cPoint sp in solPoints)
                     {
                         if (MaxY < sp.y) MaxY = sp.y;
                         if (MaxX < sp.x) MaxX = sp.x;
