@@ -434,9 +434,6 @@ namespace _2DTDMScheduler
 
                 //Adding Full area areainfo
                 double chipArea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
-                // mu2 (µm × µm) is computed but not used in the label, which takes baseunits[6]
-                // instead.
-                MetricUnit mu2 = mu.mult(mu.unitsByAbrev[baseunits[1]], mu.unitsByAbrev[baseunits[1]]);
                 areainfo.Add("Area = " + string.Format("{0:0.00}", chipArea) + mu.unitsByAbrev[baseunits[6]].abbrev);
 
                 floorplanModel.Title = "Power Profile of Test Schedule depicted on Floorplan of " + Path.GetFileNameWithoutExtension(SoCName) + " SoC";
@@ -557,7 +554,6 @@ namespace _2DTDMScheduler
 
                 //Adding Full area areainfo
                 double chipArea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
-                MetricUnit mu2 = mu.mult(mu.unitsByAbrev[baseunits[1]], mu.unitsByAbrev[baseunits[1]]);
                 areainfo.Add("Area = " + string.Format("{0:0.00}", chipArea) + mu.unitsByAbrev[baseunits[6]].abbrev);
 
                 floorplanModel.Title = "Thermal Profile of Test Schedule depicted on Floorplan of " + Path.GetFileNameWithoutExtension(SoCName) + " SoC";
@@ -617,10 +613,10 @@ namespace _2DTDMScheduler
             double maxw = 0;
             double maxh = 0;
             bool grid = false;
-            float x_axis_floorplan_monolithic = 8;
-            float y_axis_floorplan_monolithic = 8;
-            float x_axis_floorplan_monolithic_width = 1;
-            float x_axis_floorplan_monolithic_height = 1;
+            float gridRows = 8;
+            float gridColumns = 8;
+            float cellWidth = 1;
+            float cellHeight = 1;
 
 
             areainfo = new List<string>();
@@ -652,7 +648,7 @@ namespace _2DTDMScheduler
             grid = MeasurementsFromSoCSteadyFile();
             // Grid entries are assumed to form a square. For example, 64 entries give an 8 × 8
             // grid, and a non-square count gives a fractional side.
-            if(grid) y_axis_floorplan_monolithic = x_axis_floorplan_monolithic = (float)Math.Sqrt(CoreTempByName.Count);
+            if(grid) gridColumns = gridRows = (float)Math.Sqrt(CoreTempByName.Count);
 
             if (SoCfileinput != "" && includeSteadyThermal)
             {
@@ -691,15 +687,14 @@ namespace _2DTDMScheduler
 
                 //Adding Full area areainfo
                 double chipArea = benchsolution.Max(c => c.p.x + c.width) * benchsolution.Max(c => c.p.y + c.height) * areafactor;
-                MetricUnit mu2 = mu.mult(mu.unitsByAbrev[baseunits[1]], mu.unitsByAbrev[baseunits[1]]);
                 areainfo.Add("Area = " + string.Format("{0:0.00}", chipArea) + mu.unitsByAbrev[baseunits[6]].abbrev);
 
                 if (grid)
                 {
                     // Cell sizes come from maxw and maxh, which are already in display units. This
                     // is why grid rectangles are later drawn without sidefactor.
-                    x_axis_floorplan_monolithic_width = (float)maxw / y_axis_floorplan_monolithic;
-                    x_axis_floorplan_monolithic_height = (float)maxh / x_axis_floorplan_monolithic;
+                    cellWidth = (float)maxw / gridColumns;
+                    cellHeight = (float)maxh / gridRows;
 
                     for (int i = 0; i < CoreTempByName.Count; i++)
                     {
@@ -708,13 +703,13 @@ namespace _2DTDMScheduler
                         rr.p = new cPoint();
                         // Cells fill row by row from left to right. For example, with 8 columns
                         // cell 9 is in column 1.
-                        rr.p.x = (i % y_axis_floorplan_monolithic) * x_axis_floorplan_monolithic_width;
+                        rr.p.x = (i % gridColumns) * cellWidth;
                         // Rows run from the top down. With 8 rows and maxh = 800, cell 9 has y =
-                        // 800 - 100 - 1 × 100 = 600. i / y_axis is a float division, so the Floor
-                        // gives the row.
-                        rr.p.y = (float)Math.Round(maxh) - (x_axis_floorplan_monolithic_height) - ((float)Math.Floor((double)(i / y_axis_floorplan_monolithic)) * x_axis_floorplan_monolithic_height); 
-                        rr.width = x_axis_floorplan_monolithic_width;
-                        rr.height = x_axis_floorplan_monolithic_height;
+                        // 800 - 100 - 1 × 100 = 600. i / gridColumns is a float division, so the
+                        // Floor gives the row.
+                        rr.p.y = (float)Math.Round(maxh) - (cellHeight) - ((float)Math.Floor(i / gridColumns) * cellHeight); 
+                        rr.width = cellWidth;
+                        rr.height = cellHeight;
                         benchsolutiongrid.Add(rr);
                     }
                 }

@@ -58,12 +58,5 @@ namespace TDMSLibrary2DSoC
             for (int i = 0; i < abbrevs.Length; i++)
                 unitsByAbrev[abbrevs[i]] = new MetricUnit(abbrevs[i], factors[i], length, time, power, frequency, voltage);
         }
-
-        /// <summary>The product of two lengths: an area unit, such as um × um = um^2.</summary>
-        public MetricUnit mult(MetricUnit a, MetricUnit b)
-        {
-            string abbrev = a.abbrev == b.abbrev ? a.abbrev + "^2" : a.abbrev + "*" + b.abbrev;
-            return new MetricUnit(abbrev, a.c * b.c, a.LENGTH + b.LENGTH, 0, 0, 0, 0);
-        }
     }
 }
