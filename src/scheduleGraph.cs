@@ -374,7 +374,6 @@ namespace _2DTDMScheduler
         /// <summary>Read Bench </summary>
         public void LoadBenchPowerProfile()
         {
-            ReadWriteTextFile rwtf = new ReadWriteTextFile();
             bool ok = false;
             if ((File.Exists(this.SoCName)) && (File.Exists(this.SoCPowerName)))
             {
@@ -441,7 +440,6 @@ namespace _2DTDMScheduler
         /// <summary>Read Thermal </summary>
         public void LoadBenchThermalProfile()
         {
-            ReadWriteTextFile rwtf = new ReadWriteTextFile();
             bool ok = false;
             if ((File.Exists(this.SoCName)) && (File.Exists(this.SoCThermalName)))
             {
