@@ -224,7 +224,7 @@ namespace _2DTDMScheduler
                 // timefactor converts the file's time unit into BaseUnits[4]. For example, a file
                 // unit factor of 1e-3 divided by a base factor of 1e-6 gives 1000.
                 timefactor = Convert.ToSingle(mu.unitsByAbrev[timescale.unit].c / mu.unitsByAbrev[BaseUnits[4]].c);
-                List<string> graphTitles = new List<string>();
+                List<string> seriesTitles = new List<string>();
                 double tmx_limit = 0;
                 double tmy_limit = 0;
                 double MaxX = 0;
@@ -246,15 +246,15 @@ namespace _2DTDMScheduler
                     // earlier sets are the islands, numbered from 1.
                     if (fileExtension == "ttotal2D")
                     {
-                        if (graphNum == (NumGraphs - 1)) graphTitles.Add("SoC Max Temperature Graph");
-                        else graphTitles.Add("Island " + (graphNum + 1).ToString() +": Max Temperature Graph");
+                        if (graphNum == (NumGraphs - 1)) seriesTitles.Add("SoC Max Temperature Graph");
+                        else seriesTitles.Add("Island " + (graphNum + 1).ToString() +": Max Temperature Graph");
                     }
-                    if (fileExtension == "ttrace") graphTitles.Add(graphtitles[graphNum]);
-                    if (fileExtension == "cttrace") graphTitles.Add(graphtitles[graphNum]);
+                    if (fileExtension == "ttrace") seriesTitles.Add(graphtitles[graphNum]);
+                    if (fileExtension == "cttrace") seriesTitles.Add(graphtitles[graphNum]);
                     if (fileExtension == "ttotal2D") {
                         var ls = new LineSeries
                         {
-                            Title = graphTitles[graphNum],
+                            Title = seriesTitles[graphNum],
                             Color = OxyColor.FromAColor(200, OxyPalettes.Jet(NumGraphs * 10 + 1).Colors[graphNum * 10]),
                             TrackerFormatString = "{0}\n{1}: {2:0.0}\n{3}: {4:0.0}",
                             Tag = tm[graphNum].coreId
@@ -267,7 +267,7 @@ namespace _2DTDMScheduler
                     {
                         var ls = new LineSeries
                         {
-                            Title = graphTitles[graphNum],
+                            Title = seriesTitles[graphNum],
                             Color = OxyColor.FromAColor(200, OxyPalettes.Jet(NumGraphs * 10 + 1).Colors[graphNum * 10]),
                             TrackerFormatString = "{0}\n{1}: {2:0.0}\n{3}: {4:0.0}",
                             Tag = "C" + (graphNum +1).ToString()
@@ -280,7 +280,7 @@ namespace _2DTDMScheduler
                     {
                         var ls = new LineSeries
                         {
-                            Title = graphTitles[graphNum],
+                            Title = seriesTitles[graphNum],
                             Color = OxyColor.FromAColor(200, OxyPalettes.Jet(NumGraphs * 10 + 1).Colors[graphNum * 10]),
                             TrackerFormatString = "{0}\n{1}: {2:0.0}\n{3}: {4:0.0}",
                             Tag = tm[graphNum].coreId
