@@ -128,9 +128,9 @@ namespace _2DTDMScheduler.TabViewModel
             CoreNo = NoOfCores;
             int NoOfVoltageLevels = 0;
             int NoOfFrequencyValues = 0;
-            List<string> var = new List<string>();
+            List<string> missingOptionalParams = new List<string>();
             List<string> differences = new List<string>();
-            List<string> differences2 = new List<string>();
+            List<string> missingMandParams = new List<string>();
 
             // The whole file is read at once. A missing file throws here instead of being
             // reported.
@@ -416,24 +416,24 @@ namespace _2DTDMScheduler.TabViewModel
             // Keys that were never seen. They are split into missing mandatory keys, which are
             // errors, and missing optional keys, which are warnings.
             differences = SoCParam.Except(InputStringParameters).ToList();
-            differences2 = differences.Intersect(MandatoryParam).ToList();
-            var = differences.Intersect(OptionalParam).ToList();
+            missingMandParams = differences.Intersect(MandatoryParam).ToList();
+            missingOptionalParams = differences.Intersect(OptionalParam).ToList();
            
 
-            if (differences2.Count > 0 || errorStack.Count > 0)
+            if (missingMandParams.Count > 0 || errorStack.Count > 0)
             {
                 // Two header slots, then one slot per vector error.
                 checkOne = new string[errorStack.Count + 2];
                 checkOne[0] = "FAIL";
                 checkOne[1] = "Error:";
-                if (differences2.Count > 0)
+                if (missingMandParams.Count > 0)
                 {
-                    for (int k = 0; k < differences2.Count; k++)
+                    for (int k = 0; k < missingMandParams.Count; k++)
                     {
-                        if (differences2.Count - 1 == k)
-                            checkOne[1] += differences2[k] + " should incorporated in SoC description. Check file (.soc). ";
+                        if (missingMandParams.Count - 1 == k)
+                            checkOne[1] += missingMandParams[k] + " should incorporated in SoC description. Check file (.soc). ";
                         else
-                            checkOne[1] += (differences2[k] + ", ");
+                            checkOne[1] += (missingMandParams[k] + ", ");
                     }
                 }
                 if (errorStack.Count > 0)
@@ -450,41 +450,41 @@ namespace _2DTDMScheduler.TabViewModel
                 
                 // This branch is reached only with no errors. Optional keys that are missing, and
                 // core trace warnings, turn the result into a warning. checkOne[0] stays "OK".
-                if (var.Count > 0 || warningStack.Count > 0)
+                if (missingOptionalParams.Count > 0 || warningStack.Count > 0)
                 {
                     checkOne[1] = "Warning:";
-                    if (var.Count > 0)
+                    if (missingOptionalParams.Count > 0)
                     {
-                        for (int k = 0; k < var.Count; k++)
+                        for (int k = 0; k < missingOptionalParams.Count; k++)
                         {
                             // Each missing key is replaced in place with the feature that will be
                             // turned off. P_CORE and SP_CORE map to the same text, so that text
                             // can appear twice.
-                            if (var[k] == "SR_TIME")
+                            if (missingOptionalParams[k] == "SR_TIME")
                             {
-                                var.RemoveAt(k);
-                                var.Insert(k, "State Retention switch");
+                                missingOptionalParams.RemoveAt(k);
+                                missingOptionalParams.Insert(k, "State Retention switch");
                             }
-                            if (var[k] == "P_CORE")
+                            if (missingOptionalParams[k] == "P_CORE")
                             {
-                                var.RemoveAt(k);
-                                var.Insert(k, "Power and Thermal measurements");
+                                missingOptionalParams.RemoveAt(k);
+                                missingOptionalParams.Insert(k, "Power and Thermal measurements");
                             }
-                            if (var[k] == "SP_CORE")
+                            if (missingOptionalParams[k] == "SP_CORE")
                             {
-                                var.RemoveAt(k);
-                                var.Insert(k, "Power and Thermal measurements");
+                                missingOptionalParams.RemoveAt(k);
+                                missingOptionalParams.Insert(k, "Power and Thermal measurements");
                             }
-                            if (var[k] == "P_ISLAND")
+                            if (missingOptionalParams[k] == "P_ISLAND")
                             {
-                                var.RemoveAt(k);
-                                var.Insert(k, "Power limit per island ");
+                                missingOptionalParams.RemoveAt(k);
+                                missingOptionalParams.Insert(k, "Power limit per island ");
 
                             }
-                            if (var.Count - 1 == k)
-                                checkOne[1] += var[k] + " will be disabled. Check Configuration Tab.";
+                            if (missingOptionalParams.Count - 1 == k)
+                                checkOne[1] += missingOptionalParams[k] + " will be disabled. Check Configuration Tab.";
                             else
-                                checkOne[1] += (var[k] + ", ");
+                                checkOne[1] += (missingOptionalParams[k] + ", ");
                         }
                         // The ":0" line suffix is added here only when no trace message will
                         // follow. Otherwise the trace branch adds it.
@@ -1581,9 +1581,9 @@ namespace _2DTDMScheduler.TabViewModel
             List<string> OptionalParam = new List<string> {"BUS_LINES","WRAPPER"};
 
             int NoOfBuses = 0;
-            List<string> var = new List<string>();
+            List<string> missingMandParams = new List<string>();
             List<string> differences = new List<string>();
-            List<string> differences2 = new List<string>();
+            List<string> missingOptionalParams = new List<string>();
 
             string[] lines = File.ReadAllLines(TAMFile.FilePath);
             for (int i = 0; i < lines.Length; i++)
@@ -1670,24 +1670,22 @@ namespace _2DTDMScheduler.TabViewModel
                 countlines++;
             }
             differences = SoCParam.Except(InputStringParameters).ToList();
-            // In this method, differences2 holds the missing optional keys and var holds the
-            // missing mandatory keys. That is the reverse of checkSoCSyntax.
-            differences2 = differences.Intersect(OptionalParam).ToList();
-            var = differences.Intersect(MandatoryParam).ToList();
+            missingOptionalParams = differences.Intersect(OptionalParam).ToList();
+            missingMandParams = differences.Intersect(MandatoryParam).ToList();
            
-            if (var.Count > 0 || errorStack.Count > 0)
+            if (missingMandParams.Count > 0 || errorStack.Count > 0)
             {
                 checkOne = new string[errorStack.Count + 2];
                 checkOne[0] = "FAIL";
                 checkOne[1] = "Error:";
-                if (var.Count > 0)
+                if (missingMandParams.Count > 0)
                 {
-                    for (int k = 0; k < var.Count; k++)
+                    for (int k = 0; k < missingMandParams.Count; k++)
                     {
-                        if (var.Count - 1 == k)
-                            checkOne[1] += var[k] + " should incorporated in TAM description. Check file (.tam). ";
+                        if (missingMandParams.Count - 1 == k)
+                            checkOne[1] += missingMandParams[k] + " should incorporated in TAM description. Check file (.tam). ";
                         else
-                            checkOne[1] += (var[k] + ", ");
+                            checkOne[1] += (missingMandParams[k] + ", ");
                     }
                 }
                 if (errorStack.Count > 0)
@@ -1702,26 +1700,26 @@ namespace _2DTDMScheduler.TabViewModel
             }
             else
             {
-                if (differences2.Count > 0)
+                if (missingOptionalParams.Count > 0)
                 {
                     checkOne[1] = "Warning:";
-                    for (int i = 0; i < differences2.Count; i++)
+                    for (int i = 0; i < missingOptionalParams.Count; i++)
                     {
                         // BUS_LINES and WRAPPER both map to the same feature text.
-                        if (differences2[i] == "BUS_LINES")
+                        if (missingOptionalParams[i] == "BUS_LINES")
                         {
-                            differences2.RemoveAt(i);
-                            differences2.Insert(i, "Wrapper Impact switch");
+                            missingOptionalParams.RemoveAt(i);
+                            missingOptionalParams.Insert(i, "Wrapper Impact switch");
                         }
-                        if (differences2[i] == "WRAPPER")
+                        if (missingOptionalParams[i] == "WRAPPER")
                         {
-                            differences2.RemoveAt(i);
-                            differences2.Insert(i, "Wrapper Impact switch");
+                            missingOptionalParams.RemoveAt(i);
+                            missingOptionalParams.Insert(i, "Wrapper Impact switch");
                         }
-                        if (differences2.Count - 1 == i)
-                            checkOne[1] += differences2[i] + " will be disabled. Check Configuration Tab.";
+                        if (missingOptionalParams.Count - 1 == i)
+                            checkOne[1] += missingOptionalParams[i] + " will be disabled. Check Configuration Tab.";
                         else
-                            checkOne[1] += (differences2[i] + ", ");
+                            checkOne[1] += (missingOptionalParams[i] + ", ");
                     }
                     checkOne[1] += ":0";
                 }
@@ -1746,9 +1744,9 @@ namespace _2DTDMScheduler.TabViewModel
             int NoOfIslands = 0;
             int NoOfVoltageLevels = 0;
             int NoOfFrequencyValues = 0;
-            List<string> var = new List<string>();
+            List<string> missingMandParams = new List<string>();
             List<string> differences = new List<string>();
-            List<string> differences2 = new List<string>();
+            List<string> missingOptionalParams = new List<string>();
             bool gotIslands = false;
             string[] lines = File.ReadAllLines(Init2DFile.FilePath);
             // The island count is the number of lines whose key starts with "Island".
@@ -1901,23 +1899,23 @@ namespace _2DTDMScheduler.TabViewModel
                 countlines++;
             }
             differences = SoCParam.Except(InputStringParameters).ToList();
-            differences2 = differences.Intersect(OptionalParam).ToList();
-            var = differences.Intersect(MandatoryParam).ToList();
+            missingOptionalParams = differences.Intersect(OptionalParam).ToList();
+            missingMandParams = differences.Intersect(MandatoryParam).ToList();
           
 
-            if (var.Count > 0 || errorStack.Count() > 0)
+            if (missingMandParams.Count > 0 || errorStack.Count() > 0)
             {
                 checkOne = new string[errorStack.Count() + 2];
                 checkOne[0] = Path.GetFileNameWithoutExtension(Init2DFile.FilePath) + ":FAIL";
                 checkOne[1] = "Error:";
-                if (var.Count > 0)
+                if (missingMandParams.Count > 0)
                 {
-                    for (int k = 0; k < var.Count; k++)
+                    for (int k = 0; k < missingMandParams.Count; k++)
                     {
-                        if (var.Count - 1 == k)
-                            checkOne[1] += var[k] + " should incorporated in SoC description. Check file (.init2D). ";
+                        if (missingMandParams.Count - 1 == k)
+                            checkOne[1] += missingMandParams[k] + " should incorporated in SoC description. Check file (.init2D). ";
                         else
-                            checkOne[1] += (var[k] + ", ");
+                            checkOne[1] += (missingMandParams[k] + ", ");
                     }
                 }
                 if (errorStack.Count() > 0)
@@ -1932,20 +1930,20 @@ namespace _2DTDMScheduler.TabViewModel
             }
             else
             {
-                if (differences2.Count > 0)
+                if (missingOptionalParams.Count > 0)
                 {
                     checkOne[1] = "Warning:";
-                    for (int i = 0; i < differences2.Count; i++)
+                    for (int i = 0; i < missingOptionalParams.Count; i++)
                     {
-                        if (differences2[i] == "P_ISLAND")
+                        if (missingOptionalParams[i] == "P_ISLAND")
                         {
-                            differences2.RemoveAt(i);
-                            differences2.Insert(i, "Power limit per island ");
+                            missingOptionalParams.RemoveAt(i);
+                            missingOptionalParams.Insert(i, "Power limit per island ");
                         }
-                        if (differences2.Count - 1 == i)
-                            checkOne[1] += differences2[i] + " will not be included in SoC definition file (.soc).";
+                        if (missingOptionalParams.Count - 1 == i)
+                            checkOne[1] += missingOptionalParams[i] + " will not be included in SoC definition file (.soc).";
                         else
-                            checkOne[1] += (differences2[i] + ", ");
+                            checkOne[1] += (missingOptionalParams[i] + ", ");
                     }
                     checkOne[1] += ":0";
                 }
@@ -1971,9 +1969,9 @@ namespace _2DTDMScheduler.TabViewModel
                 "SP_CORE", "CORE_WRAPPER_PP", "FACTOR" };
             int NoOfFrequencyValues = 0;
             int NoOfVoltageLevels = 0;
-            List<string> var = new List<string>();
+            List<string> missingMandParams = new List<string>();
             List<string> differences = new List<string>();
-            List<string> differences2 = new List<string>();
+            List<string> missingOptionalParams = new List<string>();
 
             string[] lines = File.ReadAllLines(CDFFile.FilePath);
             for (int i = 0; i < lines.Length; i++)
@@ -2180,23 +2178,23 @@ namespace _2DTDMScheduler.TabViewModel
                 countlines++;
             }
             differences = SoCParam.Except(InputStringParameters).ToList();
-            differences2 = differences.Intersect(OptionalParam).ToList();
-            var = differences.Intersect(MandatoryParam).ToList();
+            missingOptionalParams = differences.Intersect(OptionalParam).ToList();
+            missingMandParams = differences.Intersect(MandatoryParam).ToList();
            
 
-            if (var.Count > 0 || errorStack.Count > 0)
+            if (missingMandParams.Count > 0 || errorStack.Count > 0)
             {
                 checkOne = new string[errorStack.Count + 2];
                 checkOne[0] = Path.GetFileNameWithoutExtension(CDFFile.FilePath) + ":FAIL";
                 checkOne[1] = "Error:";
-                if (var.Count > 0)
+                if (missingMandParams.Count > 0)
                 {
-                    for (int k = 0; k < var.Count; k++)
+                    for (int k = 0; k < missingMandParams.Count; k++)
                     {
-                        if (var.Count - 1 == k)
-                            checkOne[1] += var[k] + " should incorporated in core data file. Check file (.cdf). ";
+                        if (missingMandParams.Count - 1 == k)
+                            checkOne[1] += missingMandParams[k] + " should incorporated in core data file. Check file (.cdf). ";
                         else
-                            checkOne[1] += (var[k] + ", ");
+                            checkOne[1] += (missingMandParams[k] + ", ");
                     }
                 }
                 if (errorStack.Count > 0)
@@ -2211,35 +2209,35 @@ namespace _2DTDMScheduler.TabViewModel
             }
             else
             {
-                if (differences2.Count > 0)
+                if (missingOptionalParams.Count > 0)
                 {
                     checkOne[1] = "Warning:";
-                    for (int i = 0; i < differences2.Count; i++)
+                    for (int i = 0; i < missingOptionalParams.Count; i++)
                     {
-                        if (differences2[i] == "REF_TECH")
+                        if (missingOptionalParams[i] == "REF_TECH")
                         {
-                            differences2.RemoveAt(i);
-                            differences2.Insert(i, "Unknown core technology. ");
+                            missingOptionalParams.RemoveAt(i);
+                            missingOptionalParams.Insert(i, "Unknown core technology. ");
                         }
-                        if (differences2[i] == "P_CORE")
+                        if (missingOptionalParams[i] == "P_CORE")
                         {
-                            differences2.RemoveAt(i);
-                            differences2.Insert(i, "Power- and themal- related calculations");
+                            missingOptionalParams.RemoveAt(i);
+                            missingOptionalParams.Insert(i, "Power- and themal- related calculations");
                         }
-                        if (differences2[i] == "SP_CORE")
+                        if (missingOptionalParams[i] == "SP_CORE")
                         {
-                            differences2.RemoveAt(i);
-                            differences2.Insert(i, "Power- and themal- related calculations");
+                            missingOptionalParams.RemoveAt(i);
+                            missingOptionalParams.Insert(i, "Power- and themal- related calculations");
                         }
-                        if (differences2[i] == "CORE_WRAPPER_PP")
+                        if (missingOptionalParams[i] == "CORE_WRAPPER_PP")
                         {
-                            differences2.RemoveAt(i);
-                            differences2.Insert(i, "Wrapper - related calculations");
+                            missingOptionalParams.RemoveAt(i);
+                            missingOptionalParams.Insert(i, "Wrapper - related calculations");
                         }
-                        if (differences2.Count - 1 == i)
-                            checkOne[1] += differences2[i] + " will be disabled in the new SoC.";
+                        if (missingOptionalParams.Count - 1 == i)
+                            checkOne[1] += missingOptionalParams[i] + " will be disabled in the new SoC.";
                         else
-                            checkOne[1] += (differences2[i] + ", ");
+                            checkOne[1] += (missingOptionalParams[i] + ", ");
                     }
                     checkOne[1] += ":0";
                 }
@@ -3821,9 +3819,9 @@ namespace _2DTDMScheduler.TabViewModel
             List<string> TestParam = new List<string> { "Runtime", "Schedule_Time", "Lower_Bound", "Bus", "ATE_F" };
             List<string> MandatoryParam = new List<string> { "Runtime", "Schedule_Time", "Lower_Bound", "Bus", "ATE_F" };
             List<string> OptionalParam = new List<string>();
-            List<string> var = new List<string>();
+            List<string> missingMandParams = new List<string>();
             List<string> differences = new List<string>();
-            List<string> differences2 = new List<string>();
+            List<string> missingOptionalParams = new List<string>();
 
             string[] lines = File.ReadAllLines(SOCName.FilePath);
             for (int i = 0; i < lines.Length; i++)
@@ -3963,23 +3961,23 @@ namespace _2DTDMScheduler.TabViewModel
                 countlines++;
             }
             differences = TestParam.Except(InputStringParameters).ToList();
-            differences2 = differences.Intersect(OptionalParam).ToList();
-            var = differences.Intersect(MandatoryParam).ToList();
+            missingOptionalParams = differences.Intersect(OptionalParam).ToList();
+            missingMandParams = differences.Intersect(MandatoryParam).ToList();
             
 
-            if (var.Count > 0 || errorStack.Count > 0)
+            if (missingMandParams.Count > 0 || errorStack.Count > 0)
             {
                 checkOne = new string[errorStack.Count + 2];
                 checkOne[0] = "FAIL";
                 checkOne[1] = "Error:";
-                if (var.Count > 0)
+                if (missingMandParams.Count > 0)
                 {
-                    for (int k = 0; k < var.Count; k++)
+                    for (int k = 0; k < missingMandParams.Count; k++)
                     {
-                        if (var.Count - 1 == k)
-                            checkOne[1] += var[k] + " should incorporated in schedule description. Check file (.r2d). ";
+                        if (missingMandParams.Count - 1 == k)
+                            checkOne[1] += missingMandParams[k] + " should incorporated in schedule description. Check file (.r2d). ";
                         else
-                            checkOne[1] += (var[k] + ", ");
+                            checkOne[1] += (missingMandParams[k] + ", ");
                     }
                 }
                 if (errorStack.Count > 0)
@@ -3994,11 +3992,11 @@ namespace _2DTDMScheduler.TabViewModel
             }
             else
             {
-                if (differences2.Count > 0)
+                if (missingOptionalParams.Count > 0)
                 {
                     checkOne[1] = "Warning:";
 
-                    for (int i = 0; i < differences2.Count; i++)
+                    for (int i = 0; i < missingOptionalParams.Count; i++)
                     {
 
                     }
