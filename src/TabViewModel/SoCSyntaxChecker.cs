@@ -516,7 +516,6 @@ namespace _2DTDMScheduler.TabViewModel
         {
             string[] errorCheck = new string[] { "OK", "Proceed:OK","0" };
             string s = "^(?<" + group + ">\\d+(\\.\\d+)?)$";
-            Regex r = new Regex(s);
             input = input.Trim().Replace(" ", "").Replace("\t", "").Split('#')[0];
             MatchCollection mm = Regex.Matches(input, s);
             if (mm.Count != 1)
@@ -547,7 +546,6 @@ namespace _2DTDMScheduler.TabViewModel
             // Brackets are removed but blanks are kept, so the pair pattern can see the space
             // between name and value.
             string input3 = input.Replace("[", "").Replace("]", "").Replace("\t"," ").Split('#')[0];
-            Regex r = new Regex(s);
             Regex myreg = new Regex(pattern);
             int[] gnums = myreg.GetGroupNumbers();
             MatchCollection mm = Regex.Matches(input2, s);
@@ -605,7 +603,6 @@ namespace _2DTDMScheduler.TabViewModel
             string input2 = input.Trim().Replace(" ", "").Replace("\t", "").Split('#')[0];
             // Blanks are kept here, so each number is counted separately.
             string input3 = input.Replace("[", "").Replace("]", "").Replace("\t"," ").Split('#')[0];
-            Regex r = new Regex(s);
             Regex myreg = new Regex(pattern);
             int[] gnums = myreg.GetGroupNumbers();
             MatchCollection mm = Regex.Matches(input2, s);
@@ -660,7 +657,6 @@ namespace _2DTDMScheduler.TabViewModel
             // Blanks are removed before matching, so "[I1 I2]" is tested as "[I1I2]".
             string s = "^(\\[){1}(?<" + group + ">"+symbol+"\\d+)*(\\]){1}$";
             string pattern = "(?<" + group + ">"+symbol+"\\d+)";
-            Regex r = new Regex(s);
             Regex myreg = new Regex(pattern);
             string input2 = input.Trim().Replace(" ", "").Replace("\t", "").Split('#')[0];
             string input3 = input2.Replace("[", "").Replace("]", "");
@@ -727,7 +723,6 @@ namespace _2DTDMScheduler.TabViewModel
             bool parseCheck = true;
             string[] errorCheck = new string[] { "OK", "Proceed:OK","0" };
             string s = "^\\[(?<factor>\\([ATP]\\)\\d+|\\(SP\\)\\d+)*\\]$";
-            Regex r = new Regex(s);
             string input2 = input.Trim().Replace(" ", "").Replace("\t", "").Split('#')[0];
             MatchCollection mm = Regex.Matches(input2, s);
             if (mm.Count == 1)
@@ -799,7 +794,6 @@ namespace _2DTDMScheduler.TabViewModel
 
             string input2 = input.Trim().Replace(" ", "").Replace("\t", "").Split('#')[0];
             string input3 = input2.Replace("[", "").Replace("]", "");
-            Regex r = new Regex(s);
             Regex myreg = new Regex(pattern);
             int[] gnums = myreg.GetGroupNumbers();
             MatchCollection mm = Regex.Matches(input2, s);
@@ -969,7 +963,6 @@ namespace _2DTDMScheduler.TabViewModel
             string pattern = @"(?<variable>\(" + symbol1[0] + @"\d+\))(?<value>" + symbol2[0] + @"\d+(\.\d+)?)";
             string input2 = input.Trim().Replace(" ", "").Replace("\t", "").Split('#')[0];
             string input3 = input2.Replace("[", "").Replace("]", "");
-            Regex r = new Regex(s);
             Regex myreg = new Regex(pattern);
             int[] gnums = myreg.GetGroupNumbers();
             MatchCollection mm = Regex.Matches(input2, s);
@@ -1051,7 +1044,6 @@ namespace _2DTDMScheduler.TabViewModel
             // of parentheses.
             string s = "^\\[{1}(?<" + group + ">\\(" + symbol1[0] + "\\d+," + symbol2[0] + "\\d+\\)\\d+(\\.\\d+)?)*\\]$";
             string pattern = @"(?<var1>\(" + symbol1[0] + @"\d+),(?<var2>" + symbol2[0] + @"\d+\))(?<value>\d+(\.\d+)?)";
-            Regex r = new Regex(s);
             Regex myreg = new Regex(pattern);
             string input2 = input.Trim().Replace(" ", "").Replace("\t", "").Split('#')[0];
             string input3 = input2.Replace("[", "").Replace("]", "");
@@ -1194,7 +1186,6 @@ namespace _2DTDMScheduler.TabViewModel
             List<string> distinctval = new List<string>();
             string s = "^\\[{1}(?<" + group + ">\\(" + symbol1[0] + "\\d+," + symbol2[0] + "\\d+\\)\\d+(\\.\\d+)?)*\\]$";
             string pattern = @"(?<var1>\(" + symbol1[0] + @"\d+),(?<var2>" + symbol2[0] + @"\d+\))(?<value>\d+(\.\d+)?)";
-            Regex r = new Regex(s);
             Regex myreg = new Regex(pattern);
             string input2 = input.Trim().Replace(" ", "").Replace("\t", "").Split('#')[0];
             string input3 = input2.Replace("[", "").Replace("]", "");
@@ -1334,7 +1325,6 @@ namespace _2DTDMScheduler.TabViewModel
             List<string> temptime = new List<string>();
             string s = "^\\[{1}(?<" + group + ">\\(" + symbol1[0] + "\\d+," + symbol2[0] + "\\d+," + symbol3[0] + "\\d+\\)\\d+(\\.\\d+)?)*\\]$";
             string pattern = @"(?<var1>\(" + symbol1[0] + @"\d+,)(?<var2>" + symbol2[0] + @"\d+,)(?<var3>" + symbol3[0] + @"\d+\))(?<value>\d+(\.\d+)?)";
-            Regex r = new Regex(s);
             Regex myreg = new Regex(pattern);
             string input2 = input.Trim().Replace(" ", "").Replace("\t", "").Split('#')[0];
             string input3 = input2.Replace("[", "").Replace("]", "");
@@ -2811,7 +2801,6 @@ namespace _2DTDMScheduler.TabViewModel
                     // A trailing space is added so the last number also meets the pattern's "\s+"
                     // after each value.
                     string input = line.Trim().Split('#')[0].Trim() + " ";
-                    Regex r = new Regex(s);
                     MatchCollection mm = Regex.Matches(input, s);
                     if (mm.Count != 1)
                     {
@@ -3310,7 +3299,6 @@ namespace _2DTDMScheduler.TabViewModel
                 {
                     emptyValues = false;
                     string input = line.Trim().Split('#')[0].Trim() + " ";
-                    Regex r = new Regex(s);
                     MatchCollection mm = Regex.Matches(input, s);
                     if (mm.Count != 1)
                     {
@@ -3752,7 +3740,6 @@ namespace _2DTDMScheduler.TabViewModel
             // is tried first and takes up the label.
             string pattern2 = @"(?<test>I\d+,C\d+,V\d+)|(?<values>\d+(\.\d+)?)*";
             string input2 = s.Trim().Split('#')[0].Trim();
-            Regex r = new Regex(s2);
             Regex myreg2 = new Regex(pattern2);
             string input3 = s.Trim().Split('#')[0].Trim();
             int[] gnums2 = myreg2.GetGroupNumbers();
@@ -4032,7 +4019,6 @@ namespace _2DTDMScheduler.TabViewModel
                 {
                     emptyValues = false;
                     string input2 = line.Trim().Split('#')[0].Trim() + " ";
-                    Regex r = new Regex(s2);
                     Regex myreg2 = new Regex(pattern2);
                     int[] gnums2 = myreg2.GetGroupNumbers();
                     MatchCollection mm2 = Regex.Matches(input2, s2);
