@@ -329,10 +329,9 @@ namespace _2DTDMScheduler
                 thermalName = dlg.FileName;
                 string trdatapath = dlg.FileName;
                 // Ensure that the syntax of ttotal2D file is correct
-                String[] StrOut = new String[] { "OK", "Proceed:Syntax OK. " };
                 // The time scale line is checked first. The full syntax check fills tm and needs
                 // the parsed time scale.
-                StrOut = sycheckgraphs.checkTimeScale(thermalName);
+                String[] StrOut = sycheckgraphs.checkTimeScale(thermalName);
                 if (StrOut[0] == "OK")
                 {
                     timescale = sycheckgraphs.getTimeScale(trdatapath);
@@ -377,8 +376,7 @@ namespace _2DTDMScheduler
                 SocTtraceName = dlg.FileName;
                 string trPath = dlg.FileName;
                 // Ensure that the syntax of ttrace file is correct
-                String[] StrOut = new String[] { "OK", "Proceed:Syntax OK. " };
-                StrOut = sycheckgraphs.checkTimeScale(SocTtraceName);
+                String[] StrOut = sycheckgraphs.checkTimeScale(SocTtraceName);
                 if (StrOut[0] == "OK")
                 {
                     timescale = sycheckgraphs.getTimeScale(trPath);

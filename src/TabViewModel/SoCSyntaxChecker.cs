@@ -869,8 +869,7 @@ namespace _2DTDMScheduler.TabViewModel
                                 // The full list, with repeats, is kept so TI_TIME can look up each
                                 // core's type by index.
                                 DUTCoreFiles = val;
-                                List<string> distinctcores = new List<string>();
-                                distinctcores = val.Distinct().ToList();
+                                List<string> distinctcores = val.Distinct().ToList();
                                 
                                 foreach (string core in distinctcores)
                                 {
@@ -3027,10 +3026,9 @@ namespace _2DTDMScheduler.TabViewModel
                             {
                                 if (temp1[0].Trim().Split(':').Length == 3)
                                 {
-                                    string[] checks = new string[3];
                                     // The time unit is read from the third field, e.g. "us" from
                                     // "timescale:10:us", and must be a time unit.
-                                    checks = checkUnitsSyntax(temp1[0].Trim().Split(':')[2], "Timescale", 4, countlines);
+                                    string[] checks = checkUnitsSyntax(temp1[0].Trim().Split(':')[2], "Timescale", 4, countlines);
                                     if (checks[0] == "Fail")
                                     {
                                         exitcptrace = true;
@@ -3518,8 +3516,7 @@ namespace _2DTDMScheduler.TabViewModel
                             {
                                 if (temp1[0].Trim().Split(':').Length == 3)
                                 {
-                                    string[] checks = new string[3];
-                                    checks = checkUnitsSyntax(temp1[0].Trim().Split(':')[2], "Timescale", 4, countlines);
+                                    string[] checks = checkUnitsSyntax(temp1[0].Trim().Split(':')[2], "Timescale", 4, countlines);
                                     if (checks[0] == "Fail")
                                     {
                                         exitcttrace = true;
